@@ -1,12 +1,5 @@
 using System;
-using Haupt;
 namespace Teltatro {
-	public enum TipArrowType {
-		Lines   = 0,
-		Cone    = 10,
-		Triangle= 20,
-		Pyramid = 30
-	}
 	/// <summary>
 	/// Description of GArrow.
 	/// </summary>

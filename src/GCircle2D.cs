@@ -1,6 +1,4 @@
 using System.Drawing;
-using LibMath;
-using Haupt;
 
 namespace Teltatro {
 	public class GCircle2D : GObject2D {
@@ -24,7 +22,7 @@ namespace Teltatro {
 				for (int i=0; i<nPoints;i++) {
 					Vts[i] = new JVertex2D(pts[i],Color);
 				}
-				GRep = new GPolygon2D(Vts);
+				GRep = new GPolygon2D(Vts,null);
 				GO = GRep.ToGeoObject2D();
 			}
 			else {

@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Haupt;
-using LibMath;
 namespace Teltatro {
 	public class GEllipse : GObject {
 		public JEllipse JEllipse;
@@ -23,7 +21,7 @@ namespace Teltatro {
 				for (int i=0; i<nPoints;i++) {
 					Vts[i] = new JVertex(pts[i],Color);
 				}
-				GRep = new GPolygon("MCircle",Vts);
+				GRep = new GPolygon("MCircle",Vts,null,null);
 				GO = GRep.ToGeoObject3D();	
 			}
 			else {

@@ -1,5 +1,3 @@
-using Haupt;
-using LibMath;
 
 namespace Teltatro {
 	public class GLine : GObject {

@@ -1,5 +1,3 @@
-using LibMath;
-using Haupt;
 
 namespace Teltatro {
 	public class GLine2D : GObject2D {

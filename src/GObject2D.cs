@@ -1,5 +1,3 @@
-using LibMath;
-using Haupt;
 
 namespace Teltatro {
 	public abstract class GObject2D {

@@ -1,6 +1,4 @@
 using System;
-using LibMath;
-using Haupt;
 
 namespace Teltatro {
 	[Serializable()]

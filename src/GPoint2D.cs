@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using LibMath;
 
 namespace Teltatro {
 	[Serializable()]

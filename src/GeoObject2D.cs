@@ -11,9 +11,6 @@
 using System;
 using System.Collections;
 using Tao.OpenGl;
-using Tesselate;
-using MathLibrary;
-using Basics;
 
 namespace Teltatro
 {
@@ -718,6 +715,8 @@ public class GeoObject2D : IComparable
         // Points OpenGL at the tightly packed x,y floats last written by the constructor,
         // WorldTransform or AdjustToScreen; every index buffer of this element draws from them.
         Gl.glVertexPointer(2, Gl.GL_FLOAT, 0, m_VertexBuffer.m_Positions);
+        Gl.glColorPointer(4, Gl.GL_FLOAT, 0, m_VertexBuffer.m_Colors);
+        Gl.glTexCoordPointer(2, Gl.GL_FLOAT, 0, m_VertexBuffer.m_TexturCoords);
         for(int i = 0;i <m_IndexBuffers.Length ;i++)
         {
             // Each index buffer is drawn with its paired primitive type, using its full index

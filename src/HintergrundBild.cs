@@ -1,5 +1,4 @@
 using System;
-using MathLibrary;
 using Tao.OpenGl;
 
 namespace Teltatro

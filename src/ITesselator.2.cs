@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using Tao.OpenGl;
-using MathLibrary;
 
 namespace Teltatro
 {

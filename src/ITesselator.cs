@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using MathLibrary;
 using Tao.OpenGl;
 using System.Collections;
 namespace Teltatro

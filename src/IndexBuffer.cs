@@ -20,7 +20,7 @@ namespace Teltatro
                     case PrimitiveTypes.POINTS: PrimitivesCount = nIndices; break;
                     case PrimitiveTypes.LINES: PrimitivesCount = nIndices / 2; break;
                     case PrimitiveTypes.LINE_STRIP: PrimitivesCount = nIndices - 1; break;
-                    case PrimitiveTypes.LINE_LOOP: PrimitivesCount = nIndices - 1; break;
+                    case PrimitiveTypes.LINE_LOOP: PrimitivesCount = nIndices; break;
                     case PrimitiveTypes.TRIANGLES: PrimitivesCount = nIndices / 3; break;
                     case PrimitiveTypes.TRIANGLE_FAN: PrimitivesCount = nIndices - 2; break;
                     case PrimitiveTypes.TRIANGLE_STRIP: PrimitivesCount = nIndices - 2; break;

@@ -1,6 +1,4 @@
-using MathLibrary;
 using Tao.OpenGl;
-using Tesselation;
 
 namespace Teltatro
 {

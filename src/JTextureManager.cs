@@ -1,5 +1,3 @@
-using Basics;
-using MathLibrary;
 using System;
 using System.Collections;
 using System.ComponentModel;

@@ -1,4 +1,3 @@
-using MathLibrary;
 
 namespace Teltatro
 {

@@ -11,8 +11,6 @@
 using System;
 using System.Collections;
 using Tao.OpenGl;
-using Basics;
-using MathLibrary;
 
 namespace Teltatro
 {
@@ -657,7 +655,7 @@ namespace Teltatro
 			}
 			// Colour, position and texture coordinate arrays come from the vertex buffer, whose
 			// positions are whatever the last transform or AdjustToScreen wrote.
-			Gl.glColorPointer(4,Gl.GL_DOUBLE,0,m_VertexBuffer.m_Colors);
+			Gl.glColorPointer(4,Gl.GL_FLOAT,0,m_VertexBuffer.m_Colors);
 			Gl.glVertexPointer(2,Gl.GL_DOUBLE,0,m_VertexBuffer.m_Positions);
 			Gl.glTexCoordPointer(2,Gl.GL_DOUBLE,0,m_VertexBuffer.m_TexturCoords);
 			for(int i=0;i<m_IndexBuffers.Length;i++)

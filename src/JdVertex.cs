@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Tao.OpenGl;
-using MathLibrary;
 
 namespace Teltatro
 {

@@ -36,10 +36,10 @@ namespace Teltatro
 
 		public static bool GetStereoBufferAvailable()
 		{
-			int[] availeble = new int[1];
+			bool[] availeble = new bool[1];
 			Gl.glGetBooleanv(Gl.GL_STEREO, availeble);
 
-			return availeble[0] > 0;
+			return availeble[0];
 		}
 		
 		public static string GetExtentions()
@@ -63,9 +63,9 @@ namespace Teltatro
 
 		public static bool Get3DTextureEnabled()
 		{
-			int[] enabled = new int[1];
+			bool[] enabled = new bool[1];
 			Gl.glGetBooleanv(Gl.GL_TEXTURE_3D, enabled);
-			return enabled[0] > 0;
+			return enabled[0];
 		}
 
 		public static int GetMax3DTextureSize()
@@ -77,9 +77,9 @@ namespace Teltatro
 
 		public static bool GetCubTextureEnabled()
 		{
-			int[] enabled = new int[1];
+			bool[] enabled = new bool[1];
 			Gl.glGetBooleanv(Gl.GL_TEXTURE_CUBE_MAP, enabled);
-			return enabled[0] > 0;
+			return enabled[0];
 		}
 
 		public static int GetMaxTextureUnits()

@@ -1,7 +1,5 @@
 using System;
-using Basics;
 using System.Drawing.Imaging;
-using TRL;
 using Tao.OpenGl;
 
 namespace Teltatro
@@ -279,14 +277,14 @@ namespace Teltatro
 
         public void SetRenderStates()
         {
-            if (WriteToColorBuffer) Gl.glColorMask(Gl.GL_TRUE, Gl.GL_TRUE, Gl.GL_TRUE, Gl.GL_TRUE);
-            else Gl.glColorMask(Gl.GL_FALSE, Gl.GL_FALSE, Gl.GL_FALSE, Gl.GL_FALSE);
+            if (WriteToColorBuffer) Gl.glColorMask(true, true, true, true);
+            else Gl.glColorMask(false, false, false, false);
 
             if (DepthTest) Gl.glEnable(Gl.GL_DEPTH_TEST);
             else Gl.glDisable(Gl.GL_DEPTH_TEST);
 
-            if (WriteToDepthBuffer) Gl.glDepthMask(Gl.GL_TRUE);
-            else Gl.glDepthMask(Gl.GL_FALSE);
+            if (WriteToDepthBuffer) Gl.glDepthMask(true);
+            else Gl.glDepthMask(false);
 
             Gl.glDepthFunc(m_DepthFunction);
 

@@ -96,5 +96,44 @@ namespace Teltatro
 				}
 			}
 		}
+
+		/// <summary>
+		/// The box or floor to draw: six inward faces of a cube of half size Size around the
+		/// origin (Front at -z, Back +z, Left -x, Right +x, Top +y, Floor -y), or one floor quad at
+		/// y=0, each textured up to MaxTexValueX/Y.
+		/// </summary>
+		public GeoObject3D ToGeoObject3D(float Size)
+		{
+			float s = Size;
+			GeoObject3D Box = new GeoObject3D("Skybox");
+			if(IsFloor)
+			{
+				Box.addSubObject(Face("Floor", Floor, new JPoint(-s,0,s), new JPoint(s,0,s), new JPoint(s,0,-s), new JPoint(-s,0,-s)));
+				return Box;
+			}
+			Box.addSubObject(Face("Front", Front, new JPoint(-s,-s,-s), new JPoint(s,-s,-s), new JPoint(s,s,-s), new JPoint(-s,s,-s)));
+			Box.addSubObject(Face("Back", Back, new JPoint(s,-s,s), new JPoint(-s,-s,s), new JPoint(-s,s,s), new JPoint(s,s,s)));
+			Box.addSubObject(Face("Left", Left, new JPoint(-s,-s,s), new JPoint(-s,-s,-s), new JPoint(-s,s,-s), new JPoint(-s,s,s)));
+			Box.addSubObject(Face("Right", Right, new JPoint(s,-s,-s), new JPoint(s,-s,s), new JPoint(s,s,s), new JPoint(s,s,-s)));
+			Box.addSubObject(Face("Top", Top, new JPoint(-s,s,-s), new JPoint(s,s,-s), new JPoint(s,s,s), new JPoint(-s,s,s)));
+			Box.addSubObject(Face("Floor", Floor, new JPoint(-s,-s,s), new JPoint(s,-s,s), new JPoint(s,-s,-s), new JPoint(-s,-s,-s)));
+			return Box;
+		}
+
+		/// <summary>
+		/// One textured quad; the corners go bottom-left, bottom-right, top-right, top-left as seen
+		/// from inside the box.
+		/// </summary>
+		private GeoObject3D Face(string Name, string File, JPoint BL, JPoint BR, JPoint TR, JPoint TL)
+		{
+			JColor White = new JColor(1,1,1);
+			JVertex[] Vertices = {
+				new JVertex(BL, White, new JPoint2D(0, 0)),
+				new JVertex(BR, White, new JPoint2D(MaxTexValueX, 0)),
+				new JVertex(TR, White, new JPoint2D(MaxTexValueX, MaxTexValueY)),
+				new JVertex(TL, White, new JPoint2D(0, MaxTexValueY))};
+			return new GeoObject3D(Name, new JPoint(), new Vector3(), Vertices, new IndexBuffer(4),
+				PrimitiveTypes.QUADS, JTextureManager.GetJImage(File));
+		}
 	}
 }

@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 
-using Basics;
-using MathLibrary;
-using Tesselate;
 
 namespace Teltatro
 {

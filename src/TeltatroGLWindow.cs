@@ -540,6 +540,7 @@ namespace Teltatro
                 {
                     ReplaceGeoObject3D("Skybox",new GeoObject3D("Skybox"),XuWorldObjectType.FixedObject);
                 }
+                else ReplaceGeoObject3D("Skybox",si.ToGeoObject3D(g_FarClippintPlane/2),XuWorldObjectType.FixedObject);
             }
         }
 
@@ -1554,7 +1555,16 @@ namespace Teltatro
             g_Width=width;
             g_Height=height;
             
-	        if(UseOrthogonalProjection)
+	        if(g_ModeCur==2)
+	        {
+	            // 2D pass: window pixels, y up, as GeoObject2D fits its objects
+	            Gl.glMatrixMode(Gl.GL_PROJECTION);
+	            Gl.glLoadIdentity();
+	            Gl.glOrtho(0,width,0,height,-1,1);
+	            Gl.glMatrixMode(Gl.GL_MODELVIEW);
+	            Gl.glLoadIdentity();
+	        }
+	        else if(UseOrthogonalProjection)
 	        {
 	            Gl.glMatrixMode(Gl.GL_PROJECTION);
 	            Gl.glLoadIdentity();
@@ -2106,11 +2116,17 @@ namespace Teltatro
                 {
                     if(o!=null) tl.Add(o);
                 }
+                ArrayList dtl=new ArrayList();
+                foreach(JdGeoObject2D o in m_dGeoObjects2D)
+                {
+                    if(o!=null) dtl.Add(o);
+                }
 
 		        //sort for render order
-                if(tl.Count>0)
+                if(tl.Count>0 || dtl.Count>0)
 		        {
                     tl.Sort();
+                    dtl.Sort();
                     MinCheck objMinX=new MinCheck();
                     MinCheck objMinY=new MinCheck();
                     MinCheck texMinX=new MinCheck();
@@ -2130,6 +2146,13 @@ namespace Teltatro
                             objMaxX.Check(t.Max.x);
                             objMaxY.Check(t.Max.y);
                         }
+                        foreach(JdGeoObject2D t in dtl)
+                        {
+                            objMinX.Check((float)t.Min.x);
+                            objMinY.Check((float)t.Min.y);
+                            objMaxX.Check((float)t.Max.x);
+                            objMaxY.Check((float)t.Max.y);
+                        }
                         g_Objects2DPMin=new JPoint2D((float)objMinX.GetMinVal(),(float)objMinY.GetMinVal());
                         g_Objects2DPMax=new JPoint2D((float)objMaxX.GetMaxVal(),(float)objMaxY.GetMaxVal());
                     }
@@ -2139,6 +2162,12 @@ namespace Teltatro
                         {
                             GeoObject2D t=(GeoObject2D)o;
     				        t.AdjustToScreen(g_Width,g_Height,g_BorderX,g_BorderY,true,g_Objects2DPMin,g_Objects2DPMax);
+                            t.Render();
+                        }
+                        foreach(JdGeoObject2D t in dtl)
+                        {
+                            t.AdjustToScreen(g_Width,g_Height,g_BorderX,g_BorderY,true,
+                                new JdPoint2D(g_Objects2DPMin.x,g_Objects2DPMin.y),new JdPoint2D(g_Objects2DPMax.x,g_Objects2DPMax.y));
                             t.Render();
                         }
 			        }

@@ -7,6 +7,9 @@ namespace Teltatro
 	public class VertexBuffer
 	{
 		public float[] m_Positions;
+		public float[] m_Colors;
+		public float[] m_TexturCoords;
+		public float[] m_Normals;
 		public int m_nVertics;
 		public bool m_3DPoints = true;
 
@@ -15,6 +18,9 @@ namespace Teltatro
 			int nVertices = Vertices.Length;
 			m_nVertics = nVertices;
 			m_Positions = new float[nVertices * 3];
+			m_Colors = new float[nVertices * 4];
+			m_TexturCoords = new float[nVertices * 2];
+			m_Normals = new float[nVertices * 3];
 			m_3DPoints = true;
 
 			int pos = 0;
@@ -27,6 +33,15 @@ namespace Teltatro
 				pos++;
 				m_Positions[pos] = Vertices[i].Position.z;
 				pos++;
+				m_Normals[i * 3] = Vertices[i].Normal.x;
+				m_Normals[i * 3 + 1] = Vertices[i].Normal.y;
+				m_Normals[i * 3 + 2] = Vertices[i].Normal.z;
+				m_Colors[i * 4] = Vertices[i].Color.Red;
+				m_Colors[i * 4 + 1] = Vertices[i].Color.Green;
+				m_Colors[i * 4 + 2] = Vertices[i].Color.Blue;
+				m_Colors[i * 4 + 3] = Vertices[i].Color.Alpha;
+				m_TexturCoords[i * 2] = Vertices[i].TextureCoords[0].x;
+				m_TexturCoords[i * 2 + 1] = Vertices[i].TextureCoords[0].y;
 			}
 		}
 
@@ -35,6 +50,9 @@ namespace Teltatro
 			int nVertices = Vertices.Length;
 			m_nVertics = nVertices;
 			m_Positions = new float[nVertices * 2];
+			m_Colors = new float[nVertices * 4];
+			m_TexturCoords = new float[nVertices * 2];
+			m_Normals = new float[nVertices * 3];
 			m_3DPoints = false;
 
 			int pos = 0;
@@ -45,6 +63,12 @@ namespace Teltatro
 				pos++;
 				m_Positions[pos] = Vertices[i].Position.y;
 				pos++;
+				m_Colors[i * 4] = Vertices[i].Color.Red;
+				m_Colors[i * 4 + 1] = Vertices[i].Color.Green;
+				m_Colors[i * 4 + 2] = Vertices[i].Color.Blue;
+				m_Colors[i * 4 + 3] = Vertices[i].Color.Alpha;
+				m_TexturCoords[i * 2] = Vertices[i].TextureCoords[0].x;
+				m_TexturCoords[i * 2 + 1] = Vertices[i].TextureCoords[0].y;
 			}
 		}
 
@@ -87,7 +111,10 @@ namespace Teltatro
 				
 				for (int i = 0, stop = m_Positions.Length / 3; i < stop; i++)
 				{
-					if (m_Positions[posStart] == x && m_Positions[posStart + 1] == y && m_Positions[posStart + 2] == z)
+					if (m_Positions[posStart] == x && m_Positions[posStart + 1] == y && m_Positions[posStart + 2] == z &&
+						m_Colors[colStart] == Red && m_Colors[colStart + 1] == Green && m_Colors[colStart + 2] == Blue && m_Colors[colStart + 3] == Alpha &&
+						m_TexturCoords[texCoordStart] == TexX && m_TexturCoords[texCoordStart + 1] == TexY &&
+						m_Normals[normStart] == Nx && m_Normals[normStart + 1] == Ny && m_Normals[normStart + 2] == Nz)
 					{
 						return i;
 					}
@@ -101,7 +128,9 @@ namespace Teltatro
 			{
 				for (int i = 0, stop = m_Positions.Length / 2; i < stop; i++)
 				{
-					if (m_Positions[posStart] == x && m_Positions[posStart + 1] == y)
+					if (m_Positions[posStart] == x && m_Positions[posStart + 1] == y &&
+						m_Colors[colStart] == Red && m_Colors[colStart + 1] == Green && m_Colors[colStart + 2] == Blue && m_Colors[colStart + 3] == Alpha &&
+						m_TexturCoords[texCoordStart] == TexX && m_TexturCoords[texCoordStart + 1] == TexY)
 					{
 						return i;
 					}
@@ -129,6 +158,9 @@ namespace Teltatro
 					JVertex NextVertex = new JVertex();
 					//Add
 					NextVertex.Position = new JPoint(m_Positions[posStart], m_Positions[posStart + 1], m_Positions[posStart + 2]);
+					NextVertex.Color = new JColor(m_Colors[colStart], m_Colors[colStart + 1], m_Colors[colStart + 2], m_Colors[colStart + 3]);
+					NextVertex.Normal = new Vector3(m_Normals[normStart], m_Normals[normStart + 1], m_Normals[normStart + 2]);
+					NextVertex.TextureCoords = new JPoint2D[] { new JPoint2D(m_TexturCoords[texCoordStart], m_TexturCoords[texCoordStart + 1]) };
 					AllVertices.Add(NextVertex);
 
 					posStart += 3; //x,y,z
@@ -170,6 +202,9 @@ namespace Teltatro
 					JVertex NextVertex = new JVertex();
 					//Add
 					NextVertex.Position = new JPoint(m_Positions[posStart], m_Positions[posStart + 1], m_Positions[posStart + 2]);
+					NextVertex.Color = new JColor(m_Colors[colStart], m_Colors[colStart + 1], m_Colors[colStart + 2], m_Colors[colStart + 3]);
+					NextVertex.Normal = new Vector3(m_Normals[normStart], m_Normals[normStart + 1], m_Normals[normStart + 2]);
+					NextVertex.TextureCoords = new JPoint2D[] { new JPoint2D(m_TexturCoords[texCoordStart], m_TexturCoords[texCoordStart + 1]) };
 					
 					//checking now the bounding box
 					mCheckX.Check(NextVertex.Position.x);
@@ -219,6 +254,15 @@ namespace Teltatro
 						OutBuffer = new float[amount * 12];
 						for (int i = 0; i < amount; i++)
 						{
+							OutBuffer[inx++] = m_TexturCoords[texCoordStart];
+							OutBuffer[inx++] = m_TexturCoords[texCoordStart + 1];
+							OutBuffer[inx++] = m_Colors[colStart];
+							OutBuffer[inx++] = m_Colors[colStart + 1];
+							OutBuffer[inx++] = m_Colors[colStart + 2];
+							OutBuffer[inx++] = m_Colors[colStart + 3];
+							OutBuffer[inx++] = m_Normals[normStart];
+							OutBuffer[inx++] = m_Normals[normStart + 1];
+							OutBuffer[inx++] = m_Normals[normStart + 2];
 							OutBuffer[inx] = m_Positions[posStart];//Pos.x
 							inx++;
 							OutBuffer[inx] = m_Positions[posStart + 1];//Pos.y
@@ -235,6 +279,9 @@ namespace Teltatro
 						OutBuffer = new float[amount * 6];
 						for (int i = 0; i < amount; i++) 
 						{
+							OutBuffer[inx++] = m_Colors[colStart];
+							OutBuffer[inx++] = m_Colors[colStart + 1];
+							OutBuffer[inx++] = m_Colors[colStart + 2];
 							OutBuffer[inx] = m_Positions[posStart];//Pos.x
 							inx++;
 							OutBuffer[inx] = m_Positions[posStart + 1];//Pos.y
@@ -248,7 +295,7 @@ namespace Teltatro
 						}
 						break;
 					case Tao.OpenGl.Gl.GL_V3F:
-						OutBuffer = new float[amount * 6];
+						OutBuffer = new float[amount * 3];
 						for (int i = 0; i < amount; i++) 
 						{
 							OutBuffer[inx] = m_Positions[posStart];//Pos.x

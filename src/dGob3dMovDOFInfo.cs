@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using MathLibrary;
 
 namespace Teltatro
 {

@@ -1,0 +1,9 @@
+namespace Teltatro
+{
+    /// <summary>
+    /// Cartesian coordinates (x, y).
+    /// </summary>
+    public class CS_Cartesian : JCoordinateSystem
+    {
+    }
+}

@@ -1,0 +1,87 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Teltatro.Tests
+{
+    public class DrawingTests
+    {
+        [Fact]
+        public void TwoDObjectsOfBothPrecisionsShowInTheirColoursInsideTheBorders()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                GCircle2D Red = new GCircle2D(new JCircle2D(new JPoint2D(0, 0), 1), new JColor(1, 0, 0), 24);
+                T.Window.AddGeoObject2D(Red.ToGeoObject2D());
+                GdCircle2D Green = new GdCircle2D(new JdCircle2D(new JdPoint2D(3, 0), 1), new JColor(0, 1, 0), 24);
+                T.Window.m_dGeoObjects2D.Add(Green.ToGeoObject2D());
+                Bitmap Frame = T.Frame();
+
+                int RedX = 0, GreenX = 0, nRed = 0, nGreen = 0;
+                for (int y = 0; y < Frame.Height; y++)
+                    for (int x = 0; x < Frame.Width; x++)
+                    {
+                        Color C = Frame.GetPixel(x, y);
+                        bool IsRed = TestWindow.Near(C, Color.Red), IsGreen = TestWindow.Near(C, Color.Lime);
+                        if (!IsRed && !IsGreen) continue;
+                        // the window's borders are 40 (x) and 20 (y) pixels
+                        Assert.InRange(x, 39, 281);
+                        Assert.InRange(y, 19, 221);
+                        if (IsRed) { nRed++; RedX += x; } else { nGreen++; GreenX += x; }
+                    }
+                Assert.True(nRed > 1000 && nGreen > 1000);
+                // both lists share one fit of x -1..4 into 240 pixels: the centres lie 3*48 pixels apart
+                Assert.InRange(GreenX / nGreen - RedX / nRed, 140, 148);
+            }
+        }
+
+        [Fact]
+        public void PostMessageShowsAtTheTopCentreUntilItsSecondsAreOver()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                T.Window.PostMessage("Hello Teltatro", 1);
+                Bitmap Frame = T.Frame();
+                // the message stands at x = Width/2-50 and 40 pixels below the top
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(100, 20, 120, 30), Frame.PixelFormat), Color.Green) > 20);
+                DateTime End = DateTime.Now.AddSeconds(1.5);
+                while (DateTime.Now < End) { Application.DoEvents(); Thread.Sleep(20); }
+                Assert.Equal(0, TestWindow.Count(T.Frame(), Color.Green));
+            }
+        }
+
+        [Fact]
+        public void ChosenSkyboxShowsItsSixImagesAroundTheCameraAndMinusOneRemovesIt()
+        {
+            string Dir = Path.Combine(Path.GetTempPath(), "skybox" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(Dir, "sky"));
+            Color[] Colors = { Color.Red, Color.Lime, Color.Blue, Color.Yellow, Color.Magenta, Color.Cyan };
+            string[] Sides = { "ft", "bk", "lf", "rt", "up", "dn" };
+            for (int i = 0; i < 6; i++)
+                using (Bitmap B = new Bitmap(8, 8))
+                {
+                    using (Graphics G = Graphics.FromImage(B)) G.Clear(Colors[i]);
+                    B.Save(Path.Combine(Dir, "sky", "box_" + Sides[i] + ".bmp"), System.Drawing.Imaging.ImageFormat.Bmp);
+                }
+            JSearchPaths.AddSearchDir("SkyboxTest", Dir);
+
+            using (TestWindow T = new TestWindow())
+            {
+                T.Window.AddSkyBox("sky\\box_", 1, 1);
+                T.Window.Skybox = 0;
+                // MovCam starts at (25,10,60) looking along -z: the front image
+                Assert.True(TestWindow.Near(Color.Red, T.Frame().GetPixel(160, 120)));
+                T.Window.g_CamCur = T.Window.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 0), new JPoint(0, 1, 0), new Vector3(0, 0, 1)));
+                Assert.True(TestWindow.Near(Color.Magenta, T.Frame().GetPixel(160, 120)));
+                T.Window.g_CamCur = T.Window.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 0), new JPoint(1, 0, 0), new Vector3(0, 1, 0)));
+                Assert.True(TestWindow.Near(Color.Yellow, T.Frame().GetPixel(160, 120)));
+
+                T.Window.Skybox = -1;
+                Assert.True(TestWindow.Near(Color.Black, T.Frame().GetPixel(160, 120)));
+            }
+        }
+    }
+}
