@@ -19,6 +19,7 @@ public class BufferTests
     [InlineData(PrimitiveTypes.POINTS, 12)]
     [InlineData(PrimitiveTypes.LINES, 6)]
     [InlineData(PrimitiveTypes.LINE_STRIP, 11)]
+    [InlineData(PrimitiveTypes.LINE_LOOP, 12)]
     [InlineData(PrimitiveTypes.TRIANGLES, 4)]
     [InlineData(PrimitiveTypes.TRIANGLE_FAN, 10)]
     [InlineData(PrimitiveTypes.TRIANGLE_STRIP, 10)]
