@@ -83,5 +83,49 @@ namespace Teltatro.Tests
                 Assert.True(TestWindow.Near(Color.Black, T.Frame().GetPixel(160, 120)));
             }
         }
+    
+        [Fact]
+        public void BoxSphereAndPolygonAreDrawnInTheirColoursWhereTheCameraSeesThem()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 50), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                GBox Box = new GBox(new JBox(new JPoint(-19, -4, -4), new JPoint(-11, 4, 4), JMatrix44.Translation3D(new Vector3(0, 0, 0))), new JColor(1, 0, 0));
+                W.AddGeoObject3D(Box.ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                W.AddGeoObject3D(new GSphere(new JSphere(new JPoint(0, 0, 0), 4), 12, new JColor(0, 1, 0), new JColor(0, 1, 0)).ToGeoObject3D(), XuWorldObjectType.MoveObject);
+                JPolygon Square = new JPolygon(new JPoint[] { new JPoint(11, -4, 0), new JPoint(19, -4, 0), new JPoint(19, 4, 0), new JPoint(11, 4, 0) });
+                W.ReplaceGeoObject3D("Square", new GPolygon("Square", Square, new JColor(0, 0, 1)).ToGeoObject3D(), XuWorldObjectType.FixedObjectWithSubObjects);
+                JdGeoObject3D Ring = new GdCircle(new JdCircle(new JdPoint(0, -12, 0), 3, new dVector3(0, 0, 1)), new JColor(1, 1, 0), 24).TodGeoObject3D();
+                W.ReplaceJdGeoObject3D("Ring", Ring, XuWorldObjectType.FixedObject);
+                Bitmap Frame = T.Frame();
+                // at distance 50 the 90 degree view spans 100 units over 240 pixels: x=15 lies 36 pixels off centre
+                Assert.True(TestWindow.Near(Color.Red, Frame.GetPixel(124, 120)));
+                Assert.True(TestWindow.Near(Color.Lime, Frame.GetPixel(160, 120)));
+                Assert.True(TestWindow.Near(Color.Blue, Frame.GetPixel(196, 120)));
+                Assert.True(TestWindow.Near(Color.Yellow, Frame.GetPixel(160, 149)));
+                Assert.True(TestWindow.Near(Color.Black, Frame.GetPixel(142, 120)));
+            }
+        }
+
+        [Fact]
+        public void TextsShowInTwoDAndThreeDAndTheCornerTextsOnlyWithShowText()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 50), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                W.g_TextObjects3D.Add(new JText("3D", new JPoint(0, 0, 0), Color.Yellow, JTEXT_FONTS.GLUT_BITMAP_HELVETICA_18));
+                W.g_TextObjects2D[W.TextLD].Text = "corner";
+                Bitmap Frame = T.Frame();
+                Rectangle Centre = new Rectangle(160, 100, 30, 25), Corner = new Rectangle(5, 5, 80, 25);
+                Assert.True(TestWindow.Count(Frame.Clone(Centre, Frame.PixelFormat), Color.Yellow) > 10);
+                Assert.Equal(0, TestWindow.Count(Frame.Clone(Corner, Frame.PixelFormat), Color.White));
+                W.g_ShowText = true;
+                Frame = T.Frame();
+                // TextLD stands at (10, Height-20), y up: at the top left
+                Assert.True(TestWindow.Count(Frame.Clone(Corner, Frame.PixelFormat), Color.White) > 10);
+            }
+        }
     }
 }

@@ -38,5 +38,57 @@ namespace Teltatro.Tests
                 AssertDraws(new TeltatroGLWindow(U, U, false, false), U.Width, U.Height);
             }
         }
+    
+        [Fact]
+        public void RunVariantsDrawFramesUntilEscOrStop()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                int Frames = 0;
+                TeltatroGLWindow.MoveCB EscAfterThree = dTime =>
+                {
+                    W.KeysInput.m_Keys[(int)Keys.Escape] = ++Frames >= 3;
+                };
+                foreach (Action<TeltatroGLWindow.MoveCB> Run in new Action<TeltatroGLWindow.MoveCB>[] { W.Run, W.Run2, W.RunWithPhysix, W.Run2WithPhysix })
+                {
+                    Frames = 0;
+                    Run(EscAfterThree);
+                    // the frame that sees Esc is still finished
+                    Assert.Equal(4, Frames);
+                    W.KeysInput.m_Keys[(int)Keys.Escape] = false;
+                }
+                W.KeysInput.m_Keys[(int)Keys.Escape] = true;
+                W.Run();
+                W.RunWithPhysix();
+
+                W.KeysInput.m_Keys[(int)Keys.Escape] = false;
+                Frames = 0;
+                W.Run(dTime => { if (++Frames == 3) W.Stop(); }, 100);
+                DateTime End = DateTime.Now.AddSeconds(2);
+                while (DateTime.Now < End) Application.DoEvents();
+                Assert.Equal(3, Frames);
+            }
+        }
+
+        [Fact]
+        public void ModeDrawsBothPassesOnlyTwoDOrOnlyThreeD()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 30), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                GBox Box = new GBox(new JBox(new JPoint(-20, -20, -1), new JPoint(20, 20, 1), JMatrix44.Translation3D(new Vector3(0, 0, 0))), new JColor(1, 0, 0));
+                W.AddGeoObject3D(Box.ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                W.AddGeoObject2D(new GCircle2D(new JCircle2D(new JPoint2D(0, 0), 1), new JColor(0, 1, 0), 16).ToGeoObject2D());
+                foreach (int Mode in new[] { 1, 2, 3 })
+                {
+                    W.Mode = Mode;
+                    Bitmap Frame = T.Frame();
+                    Assert.Equal(Mode != 2, TestWindow.Count(Frame, Color.Red) > 100);
+                    Assert.Equal(Mode != 3, TestWindow.Count(Frame, Color.Lime) > 100);
+                }
+            }
+        }
     }
 }
