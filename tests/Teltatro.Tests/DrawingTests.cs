@@ -39,6 +39,25 @@ namespace Teltatro.Tests
         }
 
         [Fact]
+        public void TwoDObjectsAreDrawnInZValueOrderAndLabelsAtTheirPoints()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                GeoObject2D Red = new GCircle2D(new JCircle2D(new JPoint2D(5, 5), 3), new JColor(1, 0, 0), 16).ToGeoObject2D();
+                GeoObject2D Blue = new GCircle2D(new JCircle2D(new JPoint2D(5, 5), 3), new JColor(0, 0, 1), 16).ToGeoObject2D();
+                Red.ZValue = 2;
+                T.Window.AddGeoObject2D(Red);
+                T.Window.AddGeoObject2D(Blue);
+                // bounds (0,0)..(10,10): the labelled point (0,10) stands at the window's top left (40,20)
+                T.Window.AddGeoObject2D(new GPoint2D(new JPoint2D(0, 10), new JColor(1, 1, 0), true).ToGeoObject2D());
+                T.Window.AddGeoObject2D(new GPoint2D(10, 0, new JColor(0, 0, 0)).ToGeoObject2D());
+                Bitmap Frame = T.Frame();
+                Assert.True(TestWindow.Near(Color.Red, Frame.GetPixel(160, 120)));
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(44, 5, 60, 16), Frame.PixelFormat), Color.Yellow) > 10);
+            }
+        }
+
+        [Fact]
         public void PostMessageShowsAtTheTopCentreUntilItsSecondsAreOver()
         {
             using (TestWindow T = new TestWindow())
