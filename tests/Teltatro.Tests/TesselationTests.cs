@@ -2,100 +2,102 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using Teltatro;
 using Xunit;
 
-public class TesselationTests
+namespace Teltatro.Tests
 {
-    static readonly JColor C = new JColor(1, 0, 0);
-
-    static JPoint[] Square(float x0, float y0, float x1, float y1, bool Ccw)
+    public class TesselationTests
     {
-        JPoint[] Ps = { new JPoint(x0, y0, 0), new JPoint(x1, y0, 0), new JPoint(x1, y1, 0), new JPoint(x0, y1, 0) };
-        return Ccw ? Ps : Ps.Reverse().ToArray();
-    }
+        static readonly JColor C = new JColor(1, 0, 0);
 
-    static GPolygon Polygon(JPoint[] Border, params JPoint[][] Windows)
-    {
-        return new GPolygon("Pg", new JPolygon(Border, Windows.Select(W => new JPolygon(W)).ToArray()), C);
-    }
-
-    /// <summary>The triangles of a drawable's TRIANGLES, TRIANGLE_FAN and TRIANGLE_STRIP buffers.</summary>
-    static List<JPoint[]> Triangles(GeoObject3D GO)
-    {
-        List<JPoint[]> Ts = new List<JPoint[]>();
-        for (int i = 0; i < GO.m_IndexBuffers.Length; i++)
+        static JPoint[] Square(float x0, float y0, float x1, float y1, bool Ccw)
         {
-            JPoint[] P = GO.m_IndexBuffers[i].m_Indices.Select(GO.getUVertexPosition).ToArray();
-            PrimitiveTypes T = GO.m_PrimitiveTypes[i];
-            Assert.Contains(T, new[] { PrimitiveTypes.TRIANGLES, PrimitiveTypes.TRIANGLE_FAN, PrimitiveTypes.TRIANGLE_STRIP });
-            for (int k = 0; k + 2 < P.Length; k += T == PrimitiveTypes.TRIANGLES ? 3 : 1)
-                Ts.Add(T == PrimitiveTypes.TRIANGLE_FAN ? new[] { P[0], P[k + 1], P[k + 2] } : new[] { P[k], P[k + 1], P[k + 2] });
+            JPoint[] Ps = { new JPoint(x0, y0, 0), new JPoint(x1, y0, 0), new JPoint(x1, y1, 0), new JPoint(x0, y1, 0) };
+            return Ccw ? Ps : Ps.Reverse().ToArray();
         }
-        return Ts;
-    }
 
-    static double Area(GeoObject3D GO)
-    {
-        return Triangles(GO).Sum(T => Math.Abs((T[1].x - T[0].x) * (T[2].y - T[0].y) - (T[2].x - T[0].x) * (T[1].y - T[0].y)) / 2);
-    }
-
-    [Fact]
-    public void SquareWithWindowCoversTheRingAndNotTheWindow()
-    {
-        JPoint[] Border = Square(0, 0, 4, 4, true), Window = Square(1, 1, 3, 3, false);
-        foreach (GeoObject3D GO in new[] { Polygon(Border, Window).ToGeoObject3D(), Polygon(Border, Window).ToGeoObject3D_2() })
+        static GPolygon Polygon(JPoint[] Border, params JPoint[][] Windows)
         {
-            Assert.Equal(12, Area(GO), 4);
-            Assert.All(Triangles(GO), T =>
+            return new GPolygon("Pg", new JPolygon(Border, Windows.Select(W => new JPolygon(W)).ToArray()), C);
+        }
+
+        /// <summary>The triangles of a drawable's TRIANGLES, TRIANGLE_FAN and TRIANGLE_STRIP buffers.</summary>
+        static List<JPoint[]> Triangles(GeoObject3D GO)
+        {
+            List<JPoint[]> Ts = new List<JPoint[]>();
+            for (int i = 0; i < GO.m_IndexBuffers.Length; i++)
             {
-                float x = (T[0].x + T[1].x + T[2].x) / 3, y = (T[0].y + T[1].y + T[2].y) / 3;
-                Assert.False(x > 1 && x < 3 && y > 1 && y < 3);
+                JPoint[] P = GO.m_IndexBuffers[i].m_Indices.Select(GO.getUVertexPosition).ToArray();
+                PrimitiveTypes T = GO.m_PrimitiveTypes[i];
+                Assert.Contains(T, new[] { PrimitiveTypes.TRIANGLES, PrimitiveTypes.TRIANGLE_FAN, PrimitiveTypes.TRIANGLE_STRIP });
+                for (int k = 0; k + 2 < P.Length; k += T == PrimitiveTypes.TRIANGLES ? 3 : 1)
+                    Ts.Add(T == PrimitiveTypes.TRIANGLE_FAN ? new[] { P[0], P[k + 1], P[k + 2] } : new[] { P[k], P[k + 1], P[k + 2] });
+            }
+            return Ts;
+        }
+
+        static double Area(GeoObject3D GO)
+        {
+            return Triangles(GO).Sum(T => Math.Abs((T[1].x - T[0].x) * (T[2].y - T[0].y) - (T[2].x - T[0].x) * (T[1].y - T[0].y)) / 2);
+        }
+
+        [Fact]
+        public void SquareWithWindowCoversTheRingAndNotTheWindow()
+        {
+            JPoint[] Border = Square(0, 0, 4, 4, true), Window = Square(1, 1, 3, 3, false);
+            foreach (GeoObject3D GO in new[] { Polygon(Border, Window).ToGeoObject3D(), Polygon(Border, Window).ToGeoObject3D_2() })
+            {
+                Assert.Equal(12, Area(GO), 4);
+                Assert.All(Triangles(GO), T =>
+                {
+                    float x = (T[0].x + T[1].x + T[2].x) / 3, y = (T[0].y + T[1].y + T[2].y) / 3;
+                    Assert.False(x > 1 && x < 3 && y > 1 && y < 3);
+                });
+            }
+        }
+
+        [Fact]
+        public void BowTieGetsItsCrossingNumberedAfterItsPoints()
+        {
+            JPoint[] Ps = { new JPoint(0, 0, 0), new JPoint(2, 2, 0), new JPoint(2, 0, 0), new JPoint(0, 2, 0) };
+            GPolygon Pg = Polygon(Ps);
+            GeoObject3D GO = Pg.ToGeoObject3D_2(WindingRule.Odd, true, true, true, false);
+            Assert.Single(Pg.AdditionalRenderPoints);
+            Assert.Equal(new JPoint(1, 1, 0), Pg.AllPoints[4].Position);
+            Assert.Equal(2, Area(GO), 4);
+            Assert.All(Triangles(GO), T => Assert.Contains(new JPoint(1, 1, 0), T));
+
+            // GdPolygon leaves VIdx unset: the crossing is numbered after the highest index it passed.
+            GdPolygon dPg = new GdPolygon("Pg", new JdPolygon(Ps.Select(P => new JdPoint(P.x, P.y, P.z)).ToArray()), C);
+            dPg.ToGeoObject3D_2();
+            List<int> Is = dPg.TesselateIndices.Cast<ArrayList>().SelectMany(L => L.Cast<object>().Skip(1).Cast<int>()).ToList();
+            Assert.Contains(4, Is);
+            Assert.All(Is, i => Assert.InRange(i, 0, 4));
+        }
+
+        [Fact]
+        public void OddLeavesTheOverlapOfTwoContoursOpenAndNonZeroFillsIt()
+        {
+            JPoint[] A = Square(0, 0, 2, 2, true), B = Square(1, 1, 3, 3, true);
+            Assert.Equal(6, Area(Polygon(A, B).ToGeoObject3D_2(WindingRule.Odd, true, true, true, false)), 4);
+            Assert.Equal(7, Area(Polygon(A, B).ToGeoObject3D_2(WindingRule.NonZero, true, true, true, false)), 4);
+        }
+
+        [Fact]
+        public void PolygonIsOkRefusesTooFewPointsCollinearPointsAndAWindowEqualToTheBorder()
+        {
+            GPolygon[] Bad =
+            {
+                Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 0, 0) }),
+                Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 0, 0), new JPoint(3, 0, 0) }),
+                Polygon(Square(0, 0, 4, 4, true), Square(0, 0, 4, 4, false)),
+            };
+            Assert.All(Bad, Pg =>
+            {
+                Assert.False(Pg.PolygonIsOk(true, true, true, false));
+                Assert.Equal("Error", Pg.ToGeoObject3D().Name);
+                Assert.Equal("Error", Pg.ToGeoObject3D_2().Name);
             });
         }
-    }
-
-    [Fact]
-    public void BowTieGetsItsCrossingNumberedAfterItsPoints()
-    {
-        JPoint[] Ps = { new JPoint(0, 0, 0), new JPoint(2, 2, 0), new JPoint(2, 0, 0), new JPoint(0, 2, 0) };
-        GPolygon Pg = Polygon(Ps);
-        GeoObject3D GO = Pg.ToGeoObject3D_2(WindingRule.Odd, true, true, true, false);
-        Assert.Single(Pg.AdditionalRenderPoints);
-        Assert.Equal(new JPoint(1, 1, 0), Pg.AllPoints[4].Position);
-        Assert.Equal(2, Area(GO), 4);
-        Assert.All(Triangles(GO), T => Assert.Contains(new JPoint(1, 1, 0), T));
-
-        // GdPolygon leaves VIdx unset: the crossing is numbered after the highest index it passed.
-        GdPolygon dPg = new GdPolygon("Pg", new JdPolygon(Ps.Select(P => new JdPoint(P.x, P.y, P.z)).ToArray()), C);
-        dPg.ToGeoObject3D_2();
-        List<int> Is = dPg.TesselateIndices.Cast<ArrayList>().SelectMany(L => L.Cast<object>().Skip(1).Cast<int>()).ToList();
-        Assert.Contains(4, Is);
-        Assert.All(Is, i => Assert.InRange(i, 0, 4));
-    }
-
-    [Fact]
-    public void OddLeavesTheOverlapOfTwoContoursOpenAndNonZeroFillsIt()
-    {
-        JPoint[] A = Square(0, 0, 2, 2, true), B = Square(1, 1, 3, 3, true);
-        Assert.Equal(6, Area(Polygon(A, B).ToGeoObject3D_2(WindingRule.Odd, true, true, true, false)), 4);
-        Assert.Equal(7, Area(Polygon(A, B).ToGeoObject3D_2(WindingRule.NonZero, true, true, true, false)), 4);
-    }
-
-    [Fact]
-    public void PolygonIsOkRefusesTooFewPointsCollinearPointsAndAWindowEqualToTheBorder()
-    {
-        GPolygon[] Bad =
-        {
-            Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 0, 0) }),
-            Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 0, 0), new JPoint(3, 0, 0) }),
-            Polygon(Square(0, 0, 4, 4, true), Square(0, 0, 4, 4, false)),
-        };
-        Assert.All(Bad, Pg =>
-        {
-            Assert.False(Pg.PolygonIsOk(true, true, true, false));
-            Assert.Equal("Error", Pg.ToGeoObject3D().Name);
-            Assert.Equal("Error", Pg.ToGeoObject3D_2().Name);
-        });
     }
 }
