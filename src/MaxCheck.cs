@@ -26,11 +26,12 @@ namespace Teltatro
         }
 
         /// <summary>
-        /// Replaces the kept value, whether it is larger or smaller.
+        /// Replaces the kept value, whether it is larger or smaller; it counts as a check.
         /// </summary>
         public void SetMaxVal(IComparable NewValue)
         {
             Value = NewValue;
+            CheckCalls++;
         }
 
         public int GetCheckCalls()

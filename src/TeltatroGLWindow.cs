@@ -607,6 +607,11 @@ namespace Teltatro
 	            hRC = Wgl.wglCreateContext(hDC);
 				if (hRC == IntPtr.Zero)
 					throw new Exception("Can't Create A GL Rendering Context.");
+
+                success=Wgl.wglMakeCurrent(hDC,hRC);
+
+                if (!success)
+                    throw new Exception("Can't Activate The GL Rendering Context.");
 			}
 			catch(Exception e)
 			{
@@ -1610,25 +1615,25 @@ namespace Teltatro
 	        // text positions
 	        if(TextLD!=-1)
 	        {
-		        JText t=new JText(g_TextObjects2D[TextLD].Text,new JPoint2D(10,g_Height-20),
+		        JText t=new JText(g_TextObjects2D[TextLD].Text,new JPoint2D(10,20),
 			        g_TextObjects2D[TextLD].Color,g_TextObjects2D[TextLD].Font);
                 g_TextObjects2D.Replace(TextLD,t);
 	        }
 	        if(TextRD!=-1)
 	        {
-		        JText t=new JText(g_TextObjects2D[TextRD].Text, new JPoint2D(g_Width-200,g_Height-20),
+		        JText t=new JText(g_TextObjects2D[TextRD].Text, new JPoint2D(g_Width-200,20),
 			        g_TextObjects2D[TextRD].Color,g_TextObjects2D[TextRD].Font);
                 g_TextObjects2D.Replace(TextRD,t);
 	        }
 	        if(TextLU!=-1)
 	        {
-		        JText t=new JText(g_TextObjects2D[TextLU].Text, new JPoint2D(10,20),
+		        JText t=new JText(g_TextObjects2D[TextLU].Text, new JPoint2D(10,g_Height-20),
 			        g_TextObjects2D[TextLU].Color,g_TextObjects2D[TextLU].Font);
                 g_TextObjects2D.Replace(TextLU,t);
 	        }
 	        if(TextRU!=-1)
 	        {
-		        JText t=new JText(g_TextObjects2D[TextRU].Text, new JPoint2D(g_Width-200,20),
+		        JText t=new JText(g_TextObjects2D[TextRU].Text, new JPoint2D(g_Width-200,g_Height-20),
 			        g_TextObjects2D[TextRU].Color,g_TextObjects2D[TextRU].Font);
                 g_TextObjects2D.Replace(TextRU,t);
 	        }
@@ -1848,6 +1853,7 @@ namespace Teltatro
             foreach(object o in m_MoveObjects3D2)
             {
                 GeoObject3D s=(GeoObject3D)o;
+                s.ObjectTransform();
                 s.WorldTransform();
             }
         }
@@ -2048,6 +2054,7 @@ namespace Teltatro
                         Light.SetLight(i);
 		            }
                 }
+                else Gl.glDisable(Gl.GL_LIGHTING);
 		        //==================OpenGL_RenderStates==================
 		        DefaultRenderStates.SetRenderStates();
 		        List<GeoObject3D> render_List=GetGeoObjects3D((int)(XuWorldObjectType.FixedObject|
@@ -2100,6 +2107,7 @@ namespace Teltatro
 		        g_ModeCur=2;
 
     	        Gl.glDisable(Gl.GL_DEPTH_TEST);
+    	        Gl.glDisable(Gl.GL_LIGHTING);
                 Gl.glEnableClientState(Gl.GL_COLOR_ARRAY);
                 Gl.glEnableClientState(Gl.GL_VERTEX_ARRAY);
                 Gl.glEnableClientState(Gl.GL_TEXTURE_COORD_ARRAY);

@@ -14,10 +14,12 @@ namespace Teltatro.Tests
         {
             using (TestWindow T = new TestWindow())
             {
-                GCircle2D Red = new GCircle2D(new JCircle2D(new JPoint2D(0, 0), 1), new JColor(1, 0, 0), 24);
-                T.Window.AddGeoObject2D(Red.ToGeoObject2D());
                 GdCircle2D Green = new GdCircle2D(new JdCircle2D(new JdPoint2D(3, 0), 1), new JColor(0, 1, 0), 24);
                 T.Window.m_dGeoObjects2D.Add(Green.ToGeoObject2D());
+                // a scene of JdGeoObject2D alone is fitted and drawn too
+                Assert.True(TestWindow.Count(T.Frame(), Color.Lime) > 1000);
+                GCircle2D Red = new GCircle2D(new JCircle2D(new JPoint2D(0, 0), 1), new JColor(1, 0, 0), 24);
+                T.Window.AddGeoObject2D(Red.ToGeoObject2D());
                 Bitmap Frame = T.Frame();
 
                 int RedX = 0, GreenX = 0, nRed = 0, nGreen = 0;
@@ -135,14 +137,14 @@ namespace Teltatro.Tests
                 TeltatroGLWindow W = T.Window;
                 W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 50), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
                 W.g_TextObjects3D.Add(new JText("3D", new JPoint(0, 0, 0), Color.Yellow, JTEXT_FONTS.GLUT_BITMAP_HELVETICA_18));
-                W.g_TextObjects2D[W.TextLD].Text = "corner";
+                W.g_TextObjects2D[W.TextLU].Text = "corner";
                 Bitmap Frame = T.Frame();
                 Rectangle Centre = new Rectangle(160, 100, 30, 25), Corner = new Rectangle(5, 5, 80, 25);
                 Assert.True(TestWindow.Count(Frame.Clone(Centre, Frame.PixelFormat), Color.Yellow) > 10);
                 Assert.Equal(0, TestWindow.Count(Frame.Clone(Corner, Frame.PixelFormat), Color.White));
                 W.g_ShowText = true;
                 Frame = T.Frame();
-                // TextLD stands at (10, Height-20), y up: at the top left
+                // TextLU stands at (10, Height-20), y up: at the top left
                 Assert.True(TestWindow.Count(Frame.Clone(Corner, Frame.PixelFormat), Color.White) > 10);
             }
         }

@@ -64,10 +64,11 @@ namespace Teltatro.Tests
                 Parent.Position = new JPoint(0, 7, 0);
                 T.Window.Move();
                 Assert.Equal(new JPoint(5, 0, 0), Moving.getWVertexPosition(0));
-                Assert.Equal(new JPoint(0, 7, 0), Child.getWVertexPosition(0));
-                // MovePhysix places the sub objects of that list by their own transforms too
-                T.Window.MovePhysix();
+                // the sub objects of that list are placed by their own transforms too
                 Assert.Equal(new JPoint(0, 7, 3), Child.getWVertexPosition(0));
+                Parent.Position = new JPoint(0, 1, 0);
+                T.Window.MovePhysix();
+                Assert.Equal(new JPoint(0, 1, 3), Child.getWVertexPosition(0));
             }
         }
 

@@ -106,6 +106,8 @@ namespace Teltatro.Tests
                 W.Lights.Add(new JLightSource());
                 W.Lights.Add(Spot);
                 W.EnableLight();
+                // the 2D pass is drawn unlit: only the 3D pass leaves lighting on
+                W.Mode = 3;
                 W.Render();
                 float[] Value = new float[4];
                 Assert.True(Gl.glIsEnabled(Gl.GL_LIGHTING));

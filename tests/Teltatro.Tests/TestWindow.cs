@@ -1,6 +1,8 @@
 using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
+using Tao.Platform.Windows;
 
 namespace Teltatro.Tests
 {
@@ -17,6 +19,9 @@ namespace Teltatro.Tests
         {
             Window = new TeltatroGLWindow(Width, Height, Name, null, false, false);
             Application.DoEvents();
+            // Mono's X11 form reaches its size on the X server only in DoEvents, after the window made its
+            // context current at the form's first size; a swap makes Mesa read the window's size anew.
+            Gdi.SwapBuffers((IntPtr)typeof(TeltatroGLWindow).GetField("g_hDC", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Window));
         }
 
         /// <summary>The window's own Form.</summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Threading;
 using System.Windows.Forms;
 using Tao.OpenGl;
 using Xunit;
@@ -88,6 +89,35 @@ namespace Teltatro.Tests
                     Assert.Equal(Mode != 2, TestWindow.Count(Frame, Color.Red) > 100);
                     Assert.Equal(Mode != 3, TestWindow.Count(Frame, Color.Lime) > 100);
                 }
+            }
+        }
+
+        [Fact]
+        public void LightLightsOnlyTheThreeDPassAndColourMaterialSetBeforeTheFirstFrameHolds()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 30), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                W.AddGeoObject3D(new GBox(new JBox(new JPoint(-5, -5, -1), new JPoint(5, 5, 1), JMatrix44.Translation3D(new Vector3(0, 0, 0))), new JColor(1, 0, 0)).ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                W.AddGeoObject2D(new GCircle2D(new JCircle2D(new JPoint2D(1, 1), 1), new JColor(0, 1, 0), 16).ToGeoObject2D());
+                W.AddGeoObject2D(new GPoint2D(10, 10, new JColor(0, 0, 0)).ToGeoObject2D());
+                W.Lights.Add(new JLightSource());
+                // before the first frame: the context is current from the constructor on
+                W.EnableColorMaterial();
+                Thread.Sleep(250);
+                T.Press(Keys.F6);
+                Color Lit = T.Frame().GetPixel(160, 120);
+                Assert.True(Lit.R > 100 && Lit.G < 60, Lit.ToString());
+                // without colour material lit objects are grey; the 2D pass is unlit and keeps its green
+                W.DisableColorMaterial();
+                Assert.True(TestWindow.Count(T.Frame(), Color.Lime) > 100);
+                // only 3D, so no 2D pass turns the light off: F6 again draws the box unlit, in its red
+                W.Mode = 3;
+                T.Frame();
+                Thread.Sleep(250);
+                T.Press(Keys.F6);
+                Assert.True(TestWindow.Near(Color.Red, T.Frame().GetPixel(160, 120)));
             }
         }
     }
