@@ -47,7 +47,8 @@ namespace Teltatro
                 g.InterpolationMode = InterpolationMode.HighQualityBicubic;
                 g.DrawImage(Picture, (Width - w) / 2, (Height - h) / 2, w, h);
             }
-            return Result;
+            // libgdiplus's RotateFlip (BindTexture's) leaves a bitmap drawn through Graphics as it is, but turns its Clone
+            using (Result) return (Bitmap)Result.Clone();
         }
 
         /// <summary>
@@ -55,7 +56,7 @@ namespace Teltatro
         /// </summary>
         public static Bitmap ResizePic2(Bitmap Picture, int Width, int Height)
         {
-            return new Bitmap(Picture, Width, Height);
+            using (Bitmap Result = new Bitmap(Picture, Width, Height)) return (Bitmap)Result.Clone();
         }
     }
 }

@@ -224,6 +224,28 @@ namespace Teltatro.Tests
         }
 
         [Fact]
+        public void TexturedQuadShowsItsImageUpright()
+        {
+            string File = Path.Combine(Path.GetTempPath(), "teltatro" + Guid.NewGuid().ToString("N") + ".png");
+            using (Bitmap B = new Bitmap(4, 4))
+            {
+                using (Graphics G = Graphics.FromImage(B)) { G.Clear(Color.Blue); G.FillRectangle(Brushes.Red, 0, 0, 4, 2); }
+                B.Save(File);
+            }
+            using (TestWindow T = new TestWindow())
+            {
+                T.Window.g_CamCur = T.Window.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 30), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                JColor W = new JColor(1, 1, 1);
+                JVertex[] Quad = { new JVertex(new JPoint(-10, -10, 0), W, new JPoint2D(0, 0)), new JVertex(new JPoint(10, -10, 0), W, new JPoint2D(1, 0)),
+                    new JVertex(new JPoint(10, 10, 0), W, new JPoint2D(1, 1)), new JVertex(new JPoint(-10, 10, 0), W, new JPoint2D(0, 1)) };
+                GeoObject3D Textured = new GPolygon("Quad", Quad, null, new JImage(File)).ToGeoObject3D();
+                T.Window.AddGeoObject3D(Textured, XuWorldObjectType.FixedObject);
+                // the quad spans y 80..160 of the frame, its upper half the image's red half
+                Assert.True(TestWindow.Near(Color.Red, T.Frame().GetPixel(160, 90)));
+            }
+        }
+
+        [Fact]
         public void RenderPassesAreDrawnAfterTheSceneWithTheirStates()
         {
             using (TestWindow T = new TestWindow())
