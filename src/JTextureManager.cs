@@ -282,7 +282,7 @@ namespace Teltatro
             switch (AdeptMode)
             {
                 case TextureAdaptMode.NONE:
-                    bmp = img;
+                    bmp = (Bitmap)img.Clone();
                     break;
                 case TextureAdaptMode.KEEP_ASPECT_RATIO_AND_RESIZE:
                     bmp = ResizeToQuad(img, ref Width, ref Height);

@@ -224,7 +224,7 @@ namespace Teltatro.Tests
         }
 
         [Fact]
-        public void TexturedQuadShowsItsImageUpright()
+        public void TexturedQuadShowsItsImageUprightAlsoInNoneModeAfterReleaseAllTextures()
         {
             string File = Path.Combine(Path.GetTempPath(), "teltatro" + Guid.NewGuid().ToString("N") + ".png");
             using (Bitmap B = new Bitmap(4, 4))
@@ -241,6 +241,9 @@ namespace Teltatro.Tests
                 GeoObject3D Textured = new GPolygon("Quad", Quad, null, new JImage(File)).ToGeoObject3D();
                 T.Window.AddGeoObject3D(Textured, XuWorldObjectType.FixedObject);
                 // the quad spans y 80..160 of the frame, its upper half the image's red half
+                Assert.True(TestWindow.Near(Color.Red, T.Frame().GetPixel(160, 90)));
+                Textured.Texture = new JImage(File, TextureAdaptMode.NONE, false);
+                JTextureManager.ReleaseAllTextures();
                 Assert.True(TestWindow.Near(Color.Red, T.Frame().GetPixel(160, 90)));
             }
         }
