@@ -1,5 +1,9 @@
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Runtime.InteropServices;
+using StbImageSharp;
 
 namespace Teltatro
 {
@@ -24,7 +28,16 @@ namespace Teltatro
         {
             this.TextureAdaptMode = TextureAdaptMode;
             this.CreateMipMaps = CreateMipMaps;
-            if (!string.IsNullOrEmpty(FileName)) Bitmap = new Bitmap(FileName);
+            if (string.IsNullOrEmpty(FileName)) return;
+            if (!FileName.EndsWith(".tga", System.StringComparison.OrdinalIgnoreCase)) { Bitmap = new Bitmap(FileName); return; }
+            // System.Drawing reads no TGA: StbImageSharp decodes it to RGBA, the Bitmap holds BGRA
+            ImageResult Tga;
+            using (FileStream Stream = File.OpenRead(FileName)) Tga = ImageResult.FromStream(Stream, ColorComponents.RedGreenBlueAlpha);
+            for (int i = 0; i < Tga.Data.Length; i += 4) { byte R = Tga.Data[i]; Tga.Data[i] = Tga.Data[i + 2]; Tga.Data[i + 2] = R; }
+            Bitmap = new Bitmap(Tga.Width, Tga.Height, PixelFormat.Format32bppArgb);
+            BitmapData Data = Bitmap.LockBits(new Rectangle(0, 0, Tga.Width, Tga.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppArgb);
+            Marshal.Copy(Tga.Data, 0, Data.Scan0, Tga.Data.Length);
+            Bitmap.UnlockBits(Data);
         }
 
         /// <summary>

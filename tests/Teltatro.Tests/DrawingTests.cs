@@ -84,6 +84,11 @@ namespace Teltatro.Tests
                 {
                     using (Graphics G = Graphics.FromImage(B)) G.Clear(Colors[i]);
                     B.Save(Path.Combine(Dir, "sky", "box_" + Sides[i] + ".bmp"), System.Drawing.Imaging.ImageFormat.Bmp);
+                    // an uncompressed 24 bit TGA: 18 byte header, then the pixels as B, G, R
+                    byte[] Tga = new byte[18 + 8 * 8 * 3];
+                    Tga[2] = 2; Tga[12] = 8; Tga[14] = 8; Tga[16] = 24;
+                    for (int p = 18; p < Tga.Length; p += 3) { Tga[p] = Colors[i].B; Tga[p + 1] = Colors[i].G; Tga[p + 2] = Colors[i].R; }
+                    File.WriteAllBytes(Path.Combine(Dir, "sky", "tga_" + Sides[i] + ".tga"), Tga);
                 }
             JSearchPaths.AddSearchDir("SkyboxTest", Dir);
 
@@ -100,6 +105,9 @@ namespace Teltatro.Tests
 
                 T.Window.Skybox = -1;
                 Assert.True(TestWindow.Near(Color.Black, T.Frame().GetPixel(160, 120)));
+                T.Window.AddSkyBox("sky\\tga_", 1, 1);
+                T.Window.Skybox = 1;
+                Assert.True(TestWindow.Near(Color.Yellow, T.Frame().GetPixel(160, 120)));
             }
         }
     
