@@ -3,7 +3,8 @@ using System.Collections.Generic;
 namespace Teltatro
 {
     /// <summary>
-    /// Colours along one axis: Colors[i] at Steps[i] (ascending), linear in between, the end colours beyond.
+    /// Colours along one axis: Colors[i] at Steps[i] (ascending), linear in between, the end colours beyond;
+    /// GetColor(t) takes t as the fraction 0..1 of the way from the first step to the last.
     /// </summary>
     public class ColorSpace1D
     {
@@ -18,6 +19,7 @@ namespace Teltatro
 
         public JColor GetColor(float t)
         {
+            t = Steps[0] + t * (Steps[Steps.Count - 1] - Steps[0]);
             if (t <= Steps[0]) return Colors[0];
             for (int i = 1; i < Steps.Count; i++)
             {

@@ -22,6 +22,7 @@ namespace Teltatro {
 		}
 		public GPoint(JVertex VP,bool label) {
 			this.MPoint = VP.Position;
+			this.C = VP.Color;
 			this.label = label;
 		}
 		public GeoObject3D ToGeoObject3D() {

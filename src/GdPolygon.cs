@@ -154,9 +154,10 @@ namespace Teltatro
             ret = new JdGeoObject3D(Name, new JdPoint(0, 0, 0), new dVector3(0, 0, 0), AllPoints, IBs, Types, Texture);
             if (ShowBorder)
             {
-                JdPoint[] Points = new JdPoint[BorderPoints.Length];
+                JdPoint[] Points = new JdPoint[BorderPoints.Length + 1];
                 for (int i = 0; i < BorderPoints.Length; i++)
                     Points[i] = BorderPoints[i].Position;
+                Points[BorderPoints.Length] = Points[0];
                 JdGeoObject3D Border = new JdGeoObject3D(Name + "Border", Points, new JColor(0, 0, 0), PrimitiveTypes.LINE_STRIP);
                 ret.addSubObject(Border);
             }

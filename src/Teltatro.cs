@@ -155,9 +155,10 @@ namespace Teltatro
 			GeoObject3D GeoObj = new GeoObject3D(Name, new JPoint(0, 0, 0),new Vector3(0,0,0), AllPoints, IBs, PTs, Texture);
 			if(ShowBorder)
 			{
-				JPoint[] Ps = new JPoint[BorderPoints.Length];
+				JPoint[] Ps = new JPoint[BorderPoints.Length+1];
 				for(int i=0;i<BorderPoints.Length;i++)
 					Ps[i] = new JPoint(BorderPoints[i].Position.x, BorderPoints[i].Position.y, BorderPoints[i].Position.z+1.2f);
+				Ps[BorderPoints.Length] = Ps[0];//Schliessen
 				GeoObject3D Border = new GeoObject3D(Name+"Border", Ps, new JColor(0, 0, 0), PrimitiveTypes.LINE_STRIP);
 				Border.Color = new JColor(0,0,0);
 				GeoObj.addSubObject(Border);

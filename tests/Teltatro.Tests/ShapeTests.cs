@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -207,6 +208,26 @@ namespace Teltatro.Tests
             JdGeoObject2D dGO2 = new GdPolygon2D(new JdPolygon2D(dBorder.Select(P => new JdPoint2D(P.x, P.y)).ToArray(),
                 new[] { new JdPolygon2D(dWindow.Select(P => new JdPoint2D(P.x, P.y)).ToArray()) }), C).ToGeoObject2D();
             Assert.Equal(8, NVertices(dGO2));
+        }
+
+        [Fact]
+        public void PointSphereAndBorderAreDrawnInTheirColours()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.ClearColor = new JColor(1, 1, 1);
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 50), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                W.AddGeoObject3D(new GPoint(new JVertex(new JPoint(-15, 0, 0), new JColor(0, 1, 0)), false).ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                W.AddGeoObject3D(new GSphere(new JSphere(new JPoint(0, 0, 0), 8), 24, new JColor(1, 0, 0), new JColor(0, 0, 1)).ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                JPolygon Square = new JPolygon(new[] { new JPoint(12, -4, 0), new JPoint(20, -4, 0), new JPoint(20, 4, 0), new JPoint(12, 4, 0) });
+                W.AddGeoObject3D(new GPolygon("Square", Square, new JColor(1, 1, 0)) { ShowBorder = true }.ToGeoObject3D(), XuWorldObjectType.FixedObjectWithSubObjects);
+                Bitmap Frame = T.Frame();
+                // 2.4 pixels a unit about (160,120): the point at x 124, the sphere's top at y 101, the square's left side at x 189
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(118, 114, 12, 12), Frame.PixelFormat), Color.Lime) > 0);
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(150, 98, 20, 6), Frame.PixelFormat), Color.Blue) > 0);
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(184, 114, 10, 12), Frame.PixelFormat), Color.Black) > 0);
+            }
         }
 
         [Fact]
