@@ -170,6 +170,7 @@ namespace Teltatro
         public void EndPolygon()
         {
             Glu.gluTessEndPolygon(this.Tess);
+            this.EndTess = true;
         }
 
         public void SetBeginCallback(ITesselatorDelegates.DelegateBegin BeginCallback)

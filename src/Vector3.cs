@@ -68,7 +68,7 @@ namespace Teltatro
 
         public static bool operator ==(Vector3 V1, Vector3 V2)
         {
-            return V1.x == V2.x && V1.y == V2.y && V1.z == V2.z;
+            return JMath.FloatEqual(V1.x, V2.x) && JMath.FloatEqual(V1.y, V2.y) && JMath.FloatEqual(V1.z, V2.z);
         }
 
         public static bool operator !=(Vector3 V1, Vector3 V2)

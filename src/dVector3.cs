@@ -68,7 +68,7 @@ namespace Teltatro
 
         public static bool operator ==(dVector3 V1, dVector3 V2)
         {
-            return V1.x == V2.x && V1.y == V2.y && V1.z == V2.z;
+            return JMath.DoubleEqual(V1.x, V2.x) && JMath.DoubleEqual(V1.y, V2.y) && JMath.DoubleEqual(V1.z, V2.z);
         }
 
         public static bool operator !=(dVector3 V1, dVector3 V2)

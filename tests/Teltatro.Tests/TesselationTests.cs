@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Teltatro.Tests
@@ -98,6 +99,11 @@ namespace Teltatro.Tests
                 Assert.Equal("Error", Pg.ToGeoObject3D().Name);
                 Assert.Equal("Error", Pg.ToGeoObject3D_2().Name);
             });
+            // Points on a diagonal give the "Error" object, two points of a 2D polygon an empty one, at once.
+            GeoObject3D Diagonal = null;
+            Assert.True(Task.Run(() => Diagonal = Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 1, 0), new JPoint(3, 3, 0) }).ToGeoObject3D()).Wait(1000));
+            Assert.Equal("Error", Diagonal.Name);
+            Assert.True(Task.Run(() => new GPolygon2D(new JPolygon2D(new[] { new JPoint2D(0, 0), new JPoint2D(1, 0) }), C).ToGeoObject2D()).Wait(1000));
         }
     }
 }
