@@ -114,6 +114,14 @@ namespace Teltatro {
 					
 					break;
 				case TipArrowType.Cone:
+					JPoint[] around = new JCircle(p3, (float)Math.Sqrt(RotDir.x*RotDir.x + RotDir.y*RotDir.y + RotDir.z*RotDir.z), L1).getPoints360Deg(17);
+					for (int i=0; i<16; i++) {
+						points = new JPoint[3];
+						points[0] = around[i];
+						points[1] = p2;
+						points[2] = around[i+1];
+						GO.addSubObject(new GPolygon("ConeTip"+i, new JPolygon(points), Color).ToGeoObject3D());
+					}
 					break;
 			}
 			return GO;		

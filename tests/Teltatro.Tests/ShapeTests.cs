@@ -234,7 +234,7 @@ namespace Teltatro.Tests
         public void ArrowBuildsItsShaftAndEachTipType()
         {
             // Along y from (1,0,0), length 10: the shaft, then the tip parts between y = 9 and the point (1,10,0).
-            var SubObjects = new Dictionary<TipArrowType, int> { { TipArrowType.Lines, 4 }, { TipArrowType.Triangle, 2 }, { TipArrowType.Pyramid, 5 }, { TipArrowType.Cone, 1 } };
+            var SubObjects = new Dictionary<TipArrowType, int> { { TipArrowType.Lines, 4 }, { TipArrowType.Triangle, 2 }, { TipArrowType.Pyramid, 5 }, { TipArrowType.Cone, 17 } };
             foreach (var Tip in SubObjects)
             {
                 GeoObject3D GO = new GArrow(new JPoint(1, 0, 0), new Vector3(0, 5, 0), 10, 2, Tip.Key, C).ToGeoObject3D();
@@ -246,7 +246,7 @@ namespace Teltatro.Tests
                 Assert.All(Parts, Part => Assert.NotEqual("Error", Part.m_Name));
                 JPoint[] TipPoints = Parts.SelectMany(Vertices).ToArray();
                 Assert.All(TipPoints, P => Assert.InRange(P.y, 9 - 1e-4, 10 + 1e-4));
-                if (Tip.Key != TipArrowType.Cone) Assert.Contains(new JPoint(1, 10, 0), TipPoints);
+                Assert.Contains(new JPoint(1, 10, 0), TipPoints);
             }
         }
     }
