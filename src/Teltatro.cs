@@ -369,20 +369,24 @@ namespace Teltatro
 		{
 			foreach(JVertex P in AllPoints)
 			{
+				P.Color = C;
 			}
 		}
 
 		public virtual void SetColors(JColor[] Cs)
 		{
 			if(Cs.Length != AllPoints.Length) throw new Exception(AllPoints.Length+" Farben erwartet. ("+Cs.Length+")");
+			int i = 0;
 			foreach(JVertex P in AllPoints)
 			{
+				P.Color = Cs[i++];
 			}
 		}
 		#endregion
 		#region Texturen
 		public void SetTexCoords(int idx, JPoint2D Tex)
 		{
+			AllPoints[idx].TextureCoords[0] = Tex;
 		}
 		#endregion
 		#region ToString

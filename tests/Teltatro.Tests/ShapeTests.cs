@@ -191,6 +191,8 @@ namespace Teltatro.Tests
             Assert.Equal(8, NVertices(GO));
             int[] Used = Field<IndexBuffer[]>(GO, "m_IndexBuffers").SelectMany(IB => IB.m_Indices).ToArray();
             Assert.Equal(Enumerable.Range(0, 8), Used.Distinct().OrderBy(i => i));
+            Pg.SetColor(new JColor(0, 1, 0));
+            Assert.Equal(1, Pg.ToGeoObject3D().m_VertexBuffer.m_Colors[1]);
             GeoObject3D N = Pg.Normal(2);
             Assert.Equal(new JPoint(2, 2, 3), N.getUVertexPosition(1));
             // Points on one line give the "Error" object.
