@@ -36,6 +36,8 @@ namespace Teltatro
                             Vertices.Add(v);
                     }
                 }
+                foreach (JdVertex v in AdditionalRenderPoints)
+                    Vertices.Add(v);
                 JdVertex[] ret = new JdVertex[Vertices.Count];
                 for (int i = 0; i < Vertices.Count; i++)
                     ret[i] = (JdVertex)Vertices[i];
@@ -79,6 +81,10 @@ namespace Teltatro
             }
         }
         private ArrayList TessInfo;
+        /// <summary>
+        /// Points added to the polygon where its contours cross (ToGeoObject3D_2)
+        /// </summary>
+        public JdVertex[] AdditionalRenderPoints = new JdVertex[0];
         /// <summary>
         /// Texture for this polygon
         /// </summary>
@@ -262,6 +268,10 @@ namespace Teltatro
             while (!tess.TesselationFinished());
             m_IsTesselated = true;
             this.TessInfo = tess.TessInfo();
+            JVertex[] Added = tess.GetAddionalRenderPoints();
+            AdditionalRenderPoints = new JdVertex[Added.Length];
+            for (int i = 0; i < Added.Length; i++)
+                AdditionalRenderPoints[i] = new JdVertex(new JdPoint(Added[i].Position.x, Added[i].Position.y, Added[i].Position.z), Added[i].Color);
         }
 
         /// <summary>

@@ -74,6 +74,11 @@ namespace Teltatro.Tests
             List<int> Is = dPg.TesselateIndices.Cast<ArrayList>().SelectMany(L => L.Cast<object>().Skip(1).Cast<int>()).ToList();
             Assert.Contains(4, Is);
             Assert.All(Is, i => Assert.InRange(i, 0, 4));
+
+            // A pentagram's five crossings are vertices of its drawable.
+            JdPoint[] Star = Enumerable.Range(0, 5).Select(k => new JdPoint(Math.Cos(k * 0.8 * Math.PI), Math.Sin(k * 0.8 * Math.PI), 0)).ToArray();
+            JdGeoObject3D dStar = new GdPolygon("Star", new JdPolygon(Star), C).ToGeoObject3D_2();
+            Assert.All(dStar.m_IndexBuffers.SelectMany(IB => IB.m_Indices), i => Assert.InRange(i, 0, dStar.m_VertexBuffer.m_nVertics - 1));
         }
 
         [Fact]
