@@ -36,6 +36,8 @@ namespace Teltatro
                             Vertices.Add(v);
                     }
                 }
+                foreach (JdVertex v in AdditionalRenderPoints)
+                    Vertices.Add(v);
                 JdVertex[] ret = new JdVertex[Vertices.Count];
                 for (int i = 0; i < Vertices.Count; i++)
                     ret[i] = (JdVertex)Vertices[i];
@@ -79,6 +81,10 @@ namespace Teltatro
             }
         }
         private ArrayList TessInfo;
+        /// <summary>
+        /// Points added to the polygon where its contours cross (ToGeoObject3D_2)
+        /// </summary>
+        public JdVertex[] AdditionalRenderPoints = new JdVertex[0];
         /// <summary>
         /// Texture for this polygon
         /// </summary>
@@ -154,9 +160,10 @@ namespace Teltatro
             ret = new JdGeoObject3D(Name, new JdPoint(0, 0, 0), new dVector3(0, 0, 0), AllPoints, IBs, Types, Texture);
             if (ShowBorder)
             {
-                JdPoint[] Points = new JdPoint[BorderPoints.Length];
+                JdPoint[] Points = new JdPoint[BorderPoints.Length + 1];
                 for (int i = 0; i < BorderPoints.Length; i++)
                     Points[i] = BorderPoints[i].Position;
+                Points[BorderPoints.Length] = Points[0];
                 JdGeoObject3D Border = new JdGeoObject3D(Name + "Border", Points, new JColor(0, 0, 0), PrimitiveTypes.LINE_STRIP);
                 ret.addSubObject(Border);
             }
@@ -261,6 +268,10 @@ namespace Teltatro
             while (!tess.TesselationFinished());
             m_IsTesselated = true;
             this.TessInfo = tess.TessInfo();
+            JVertex[] Added = tess.GetAddionalRenderPoints();
+            AdditionalRenderPoints = new JdVertex[Added.Length];
+            for (int i = 0; i < Added.Length; i++)
+                AdditionalRenderPoints[i] = new JdVertex(new JdPoint(Added[i].Position.x, Added[i].Position.y, Added[i].Position.z), Added[i].Color);
         }
 
         /// <summary>

@@ -155,9 +155,10 @@ namespace Teltatro
 			GeoObject3D GeoObj = new GeoObject3D(Name, new JPoint(0, 0, 0),new Vector3(0,0,0), AllPoints, IBs, PTs, Texture);
 			if(ShowBorder)
 			{
-				JPoint[] Ps = new JPoint[BorderPoints.Length];
+				JPoint[] Ps = new JPoint[BorderPoints.Length+1];
 				for(int i=0;i<BorderPoints.Length;i++)
 					Ps[i] = new JPoint(BorderPoints[i].Position.x, BorderPoints[i].Position.y, BorderPoints[i].Position.z+1.2f);
+				Ps[BorderPoints.Length] = Ps[0];//Schliessen
 				GeoObject3D Border = new GeoObject3D(Name+"Border", Ps, new JColor(0, 0, 0), PrimitiveTypes.LINE_STRIP);
 				Border.Color = new JColor(0,0,0);
 				GeoObj.addSubObject(Border);
@@ -368,20 +369,24 @@ namespace Teltatro
 		{
 			foreach(JVertex P in AllPoints)
 			{
+				P.Color = C;
 			}
 		}
 
 		public virtual void SetColors(JColor[] Cs)
 		{
 			if(Cs.Length != AllPoints.Length) throw new Exception(AllPoints.Length+" Farben erwartet. ("+Cs.Length+")");
+			int i = 0;
 			foreach(JVertex P in AllPoints)
 			{
+				P.Color = Cs[i++];
 			}
 		}
 		#endregion
 		#region Texturen
 		public void SetTexCoords(int idx, JPoint2D Tex)
 		{
+			AllPoints[idx].TextureCoords[0] = Tex;
 		}
 		#endregion
 		#region ToString

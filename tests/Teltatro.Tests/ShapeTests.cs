@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -190,6 +191,8 @@ namespace Teltatro.Tests
             Assert.Equal(8, NVertices(GO));
             int[] Used = Field<IndexBuffer[]>(GO, "m_IndexBuffers").SelectMany(IB => IB.m_Indices).ToArray();
             Assert.Equal(Enumerable.Range(0, 8), Used.Distinct().OrderBy(i => i));
+            Pg.SetColor(new JColor(0, 1, 0));
+            Assert.Equal(1, Pg.ToGeoObject3D().m_VertexBuffer.m_Colors[1]);
             GeoObject3D N = Pg.Normal(2);
             Assert.Equal(new JPoint(2, 2, 3), N.getUVertexPosition(1));
             // Points on one line give the "Error" object.
@@ -210,10 +213,30 @@ namespace Teltatro.Tests
         }
 
         [Fact]
+        public void PointSphereAndBorderAreDrawnInTheirColours()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                TeltatroGLWindow W = T.Window;
+                W.ClearColor = new JColor(1, 1, 1);
+                W.g_CamCur = W.g_Cameras.Add(new StaticCamera(new JPoint(0, 0, 50), new JPoint(0, 0, 0), new Vector3(0, 1, 0)));
+                W.AddGeoObject3D(new GPoint(new JVertex(new JPoint(-15, 0, 0), new JColor(0, 1, 0)), false).ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                W.AddGeoObject3D(new GSphere(new JSphere(new JPoint(0, 0, 0), 8), 24, new JColor(1, 0, 0), new JColor(0, 0, 1)).ToGeoObject3D(), XuWorldObjectType.FixedObject);
+                JPolygon Square = new JPolygon(new[] { new JPoint(12, -4, 0), new JPoint(20, -4, 0), new JPoint(20, 4, 0), new JPoint(12, 4, 0) });
+                W.AddGeoObject3D(new GPolygon("Square", Square, new JColor(1, 1, 0)) { ShowBorder = true }.ToGeoObject3D(), XuWorldObjectType.FixedObjectWithSubObjects);
+                Bitmap Frame = T.Frame();
+                // 2.4 pixels a unit about (160,120): the point at x 124, the sphere's top at y 101, the square's left side at x 189
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(118, 114, 12, 12), Frame.PixelFormat), Color.Lime) > 0);
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(150, 98, 20, 6), Frame.PixelFormat), Color.Blue) > 0);
+                Assert.True(TestWindow.Count(Frame.Clone(new Rectangle(184, 114, 10, 12), Frame.PixelFormat), Color.Black) > 0);
+            }
+        }
+
+        [Fact]
         public void ArrowBuildsItsShaftAndEachTipType()
         {
             // Along y from (1,0,0), length 10: the shaft, then the tip parts between y = 9 and the point (1,10,0).
-            var SubObjects = new Dictionary<TipArrowType, int> { { TipArrowType.Lines, 4 }, { TipArrowType.Triangle, 2 }, { TipArrowType.Pyramid, 5 }, { TipArrowType.Cone, 1 } };
+            var SubObjects = new Dictionary<TipArrowType, int> { { TipArrowType.Lines, 4 }, { TipArrowType.Triangle, 2 }, { TipArrowType.Pyramid, 5 }, { TipArrowType.Cone, 17 } };
             foreach (var Tip in SubObjects)
             {
                 GeoObject3D GO = new GArrow(new JPoint(1, 0, 0), new Vector3(0, 5, 0), 10, 2, Tip.Key, C).ToGeoObject3D();
@@ -225,7 +248,7 @@ namespace Teltatro.Tests
                 Assert.All(Parts, Part => Assert.NotEqual("Error", Part.m_Name));
                 JPoint[] TipPoints = Parts.SelectMany(Vertices).ToArray();
                 Assert.All(TipPoints, P => Assert.InRange(P.y, 9 - 1e-4, 10 + 1e-4));
-                if (Tip.Key != TipArrowType.Cone) Assert.Contains(new JPoint(1, 10, 0), TipPoints);
+                Assert.Contains(new JPoint(1, 10, 0), TipPoints);
             }
         }
     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Teltatro.Tests
@@ -73,6 +74,11 @@ namespace Teltatro.Tests
             List<int> Is = dPg.TesselateIndices.Cast<ArrayList>().SelectMany(L => L.Cast<object>().Skip(1).Cast<int>()).ToList();
             Assert.Contains(4, Is);
             Assert.All(Is, i => Assert.InRange(i, 0, 4));
+
+            // A pentagram's five crossings are vertices of its drawable.
+            JdPoint[] Star = Enumerable.Range(0, 5).Select(k => new JdPoint(Math.Cos(k * 0.8 * Math.PI), Math.Sin(k * 0.8 * Math.PI), 0)).ToArray();
+            JdGeoObject3D dStar = new GdPolygon("Star", new JdPolygon(Star), C).ToGeoObject3D_2();
+            Assert.All(dStar.m_IndexBuffers.SelectMany(IB => IB.m_Indices), i => Assert.InRange(i, 0, dStar.m_VertexBuffer.m_nVertics - 1));
         }
 
         [Fact]
@@ -98,6 +104,11 @@ namespace Teltatro.Tests
                 Assert.Equal("Error", Pg.ToGeoObject3D().Name);
                 Assert.Equal("Error", Pg.ToGeoObject3D_2().Name);
             });
+            // Points on a diagonal give the "Error" object, two points of a 2D polygon an empty one, at once.
+            GeoObject3D Diagonal = null;
+            Assert.True(Task.Run(() => Diagonal = Polygon(new[] { new JPoint(0, 0, 0), new JPoint(1, 1, 0), new JPoint(3, 3, 0) }).ToGeoObject3D()).Wait(1000));
+            Assert.Equal("Error", Diagonal.Name);
+            Assert.True(Task.Run(() => new GPolygon2D(new JPolygon2D(new[] { new JPoint2D(0, 0), new JPoint2D(1, 0) }), C).ToGeoObject2D()).Wait(1000));
         }
     }
 }
