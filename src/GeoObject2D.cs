@@ -105,8 +105,8 @@ public class GeoObject2D : IComparable
     private MinCheck MinY = new MinCheck();
     /// <summary>
     /// The getter has a side effect: it feeds every child's Min into this object's trackers before
-    /// reading them. Nothing in this class resets the trackers, so the result reflects every
-    /// coordinate checked so far, from all transform stages and from children.
+    /// reading them. WorldTransform resets the trackers to the world positions (extra vertices
+    /// included); until then they reflect every coordinate checked so far, and the children's.
     /// </summary>
     public JPoint2D Min 
     {get{
@@ -305,12 +305,14 @@ public class GeoObject2D : IComparable
     //------------------------------------------------------------------------
     public GeoObject2D(string Name)
     {
-        // Builds a single NONE primitive and no vertex or index buffer, so the element draws
-        // nothing of its own. Position and Rotation are set through the properties so that both
-        // matrices are built.
+        // Builds a single NONE primitive, an empty vertex buffer and no index buffer, so the
+        // element draws nothing of its own while its children are transformed, fitted and drawn.
+        // Position and Rotation are set through the properties so that both matrices are built.
         this.Name = Name;
         m_PrimitiveTypes = new PrimitiveTypes[1];
         m_PrimitiveTypes[0] = PrimitiveTypes.NONE;
+        m_VertexBuffer = new VertexBuffer(new JVertex2D[0]);
+        m_IndexBuffers = new IndexBuffer[0];
         Position = new JPoint2D(0.0f, 0.0f);
         Rotation = 0.0f;		
     }
@@ -530,6 +532,8 @@ public class GeoObject2D : IComparable
         // With no primitive types, returns before touching vertices, the buffer or children; the
         // constructors always create at least one entry unless an empty array is passed.
         if(m_PrimitiveTypes.Length == 0) return;
+        // The bounds start anew from the world positions, so earlier stages and places drop out.
+        MinX = new MinCheck(); MinY = new MinCheck(); MaxX = new MaxCheck(); MaxY = new MaxCheck();
         //----------------  Eigene Bearbeitung ------------------------
         for(int i = 0; i < m_TVertices.Length ;i++)
         {
@@ -540,8 +544,12 @@ public class GeoObject2D : IComparable
         }
         //----------------------------------------------------
         for (int i = 0;i < m_TExtraVertices.Length ;i++)
+        {
             m_WExtraVertices[i] = 
                 JPoint2D.TransformPoint2D(m_TExtraVertices[i],M);
+            MinX.Check(m_WExtraVertices[i].x);MinY.Check(m_WExtraVertices[i].y);
+            MaxX.Check(m_WExtraVertices[i].x);MaxY.Check(m_WExtraVertices[i].y);
+        }
         //--------- Nun muss der Vertex-Buffer neu angelegt werden: ------------
         m_VertexBuffer.UpdateVertexPositions(m_WVertices);
         //-----------  Bearbeitung der Kindobjekte  ------------------
@@ -644,11 +652,12 @@ public class GeoObject2D : IComparable
         float dX  = Max.x-Min.x;
         float dY  = Max.y-Min.y;
         float ScaleX;
-        // A zero extent gets float.MinValue instead of a division.
-        if (JMath.FloatEqual(dX,0.0f)) ScaleX = float.MinValue;
+        // A zero extent gets float.MaxValue instead of a division, so keepProportion takes the
+        // other axis's scale.
+        if (JMath.FloatEqual(dX,0.0f)) ScaleX = float.MaxValue;
         else ScaleX = WindowSizeX/dX;
         float ScaleY;
-        if (JMath.FloatEqual(dY,0.0f)) ScaleY = float.MinValue;
+        if (JMath.FloatEqual(dY,0.0f)) ScaleY = float.MaxValue;
         else ScaleY = WindowSizeY/dY;
         if(keepProportion)
         {

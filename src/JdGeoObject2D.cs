@@ -68,8 +68,8 @@ namespace Teltatro
  
 		/// <summary>
 		/// Bounding trackers shared by all stages; constructors, AddExtraVertex, both transforms
-		/// and the Min/Max getters feed them, and nothing in this class resets them, so the bounds
-		/// cover every value checked so far.
+		/// and the Min/Max getters feed them. WorldTransform resets them to the world positions
+		/// (extra vertices included); until then the bounds cover every value checked so far.
 		/// </summary>
 		private MaxCheck MaxX=new MaxCheck();
 		private MaxCheck MaxY=new MaxCheck();
@@ -295,11 +295,13 @@ namespace Teltatro
 		//
 		public JdGeoObject2D(string Name)
 		{
-			// Creates an object with no vertices and no buffers, whose single primitive type is
-			// NONE.
+			// Creates an object with no vertices, an empty vertex buffer and no index buffer, whose
+			// single primitive type is NONE; only its children are drawn.
 			this.Name=Name;
 			m_PrimitiveTypes=new PrimitiveTypes[1];
 			m_PrimitiveTypes[0]=PrimitiveTypes.NONE;
+			m_VertexBuffer=new JdVertexBuffer(new JdVertex2D[0]);
+			m_IndexBuffers=new IndexBuffer[0];
 			Position=new JdPoint2D(0,0);
 			Rotation=0;
 		}
@@ -486,6 +488,8 @@ namespace Teltatro
 		   // Objects with no primitive types are skipped together with their children.
 		   if(m_PrimitiveTypes.Length!=0)
 			{
+			 // The bounds start anew from the world positions, so earlier stages and places drop out.
+			 MinX=new MinCheck();MinY=new MinCheck();MaxX=new MaxCheck();MaxY=new MaxCheck();
 			 // Knotenpositionen verwandeln
 			 for(int i=0;i<m_TVertices.Length;i++) 
 			 { 
@@ -496,6 +500,8 @@ namespace Teltatro
 			 for(int i=0;i<m_TExtraVertices.Length;i++)
 			 {
 				m_WExtraVertices[i]=JdPoint2D.TransformPoint2D(m_TExtraVertices[i],M);
+				MinX.Check((IComparable)m_WExtraVertices[i].x);MinY.Check((IComparable)m_WExtraVertices[i].y);
+				MaxX.Check((IComparable)m_WExtraVertices[i].x);MaxY.Check((IComparable)m_WExtraVertices[i].y);
 			 }
 			 // die gewandelten Knotenpositionen wieder in den VertexBuffer übertragen
 			 this.m_VertexBuffer.UpdateVertexPositions(m_WVertices);
@@ -580,11 +586,12 @@ namespace Teltatro
 			double ObjSizeX=Max.x-Min.x;
 			double ObjSizeY=Max.y-Min.y;
 			double FactorX;
-			// A zero extent sets that axis's factor to double.MinValue instead of dividing.
-			if(JMath.DoubleEqual(ObjSizeX,0)) FactorX=double.MinValue; else
+			// A zero extent sets that axis's factor to double.MaxValue instead of dividing, so
+			// keepProportion takes the other axis's factor.
+			if(JMath.DoubleEqual(ObjSizeX,0)) FactorX=double.MaxValue; else
 			FactorX=((double)WindowSizeX)/ObjSizeX;
 			double FactorY;
-			if(JMath.DoubleEqual(ObjSizeY,0)) FactorY=double.MinValue; else
+			if(JMath.DoubleEqual(ObjSizeY,0)) FactorY=double.MaxValue; else
 			FactorY=((double)WindowSizeY)/ObjSizeY;
 			// keepProportion uses the smaller factor on both axes, 70 in the example, so (10,5)
 			// maps to (700,350).

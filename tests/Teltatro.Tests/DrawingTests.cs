@@ -41,6 +41,31 @@ namespace Teltatro.Tests
         }
 
         [Fact]
+        public void NameOnlyGroupsDrawTheirMovedChildrenFittedWhereTheyStandNow()
+        {
+            using (TestWindow T = new TestWindow())
+            {
+                GeoObject2D Group = new GeoObject2D("group");
+                GeoObject2D Red = new GCircle2D(new JCircle2D(new JPoint2D(0, 0), 1), new JColor(1, 0, 0), 24).ToGeoObject2D();
+                Group.addSubObject(Red);
+                Red.Position = new JPoint2D(100, 100);
+                Group.ObjectTransform();
+                Group.WorldTransform();
+                JdGeoObject2D dGroup = new JdGeoObject2D("group");
+                JdGeoObject2D Green = new GdCircle2D(new JdCircle2D(new JdPoint2D(0, 0), 1), new JColor(0, 1, 0), 24).ToGeoObject2D();
+                dGroup.addSubObject(Green);
+                Green.Position = new JdPoint2D(103, 100);
+                dGroup.ObjectTransform();
+                dGroup.WorldTransform();
+                T.Window.AddGeoObject2D(Group);
+                T.Window.m_dGeoObjects2D.Add(dGroup);
+                // bounds (99,99)..(104,101), not the places before the move: both circles are 96 pixels wide
+                Bitmap Frame = T.Frame();
+                Assert.True(TestWindow.Count(Frame, Color.Red) > 5000 && TestWindow.Count(Frame, Color.Lime) > 5000);
+            }
+        }
+
+        [Fact]
         public void TwoDObjectsAreDrawnInZValueOrderAndLabelsAtTheirPoints()
         {
             using (TestWindow T = new TestWindow())

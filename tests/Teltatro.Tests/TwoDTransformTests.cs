@@ -63,6 +63,11 @@ namespace Teltatro.Tests
             JdPoint2D dO = JdGeoObject2D.ScreenCoordToObjectCoords(dS, 800, 600, 50, 50, true, new JdPoint2D(0, 0), new JdPoint2D(10, 5));
             Near(4, 2, dO.x, dO.y);
 
+            // with keepProportion a line without height or width is scaled by its other extent
+            JPoint2D H = GeoObject2D.WindowCoords(new JPoint2D(5, 0), 700, 500, true, new JPoint2D(0, 0), new JPoint2D(10, 0));
+            Near(350, 0, H.x, H.y);
+            JdPoint2D V = JdGeoObject2D.WindowCoords(new JdPoint2D(0, 5), 700, 500, true, new JdPoint2D(0, 0), new JdPoint2D(0, 10));
+            Near(0, 250, V.x, V.y);
             Assert.Throws<Exception>(() => GeoObject2D.WindowCoords(new JPoint2D(1, 1), 700, 500, false, new JPoint2D(0, 0), new JPoint2D(10, 0)));
             Assert.Throws<Exception>(() => JdGeoObject2D.WindowCoords(new JdPoint2D(1, 1), 700, 500, false, new JdPoint2D(0, 0), new JdPoint2D(0, 5)));
         }
