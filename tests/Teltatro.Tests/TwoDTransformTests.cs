@@ -33,6 +33,8 @@ namespace Teltatro.Tests
             Parent.WorldTransform();
             Near(11, 6, Child.getWVertexPosition(1).x, Child.getWVertexPosition(1).y);
             Near(1, 1, Parent.getWVertexPosition(0).x, Parent.getWVertexPosition(0).y);
+            // the bounds for the fit are the new world places alone
+            Near(1, 1, Parent.Min.x, Parent.Min.y);
         }
 
         [Fact]
