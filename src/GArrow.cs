@@ -71,7 +71,7 @@ namespace Teltatro {
 					break;
 				case TipArrowType.Pyramid:
 					Vector3 L2 = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(0,0,90) ));
-					if (L1 == new Vector3(-1,0,0) || L1 == new Vector3(1,0,0))
+					if (L1 == new Vector3(0,0,-1) || L1 == new Vector3(0,0,1))
 						L2 = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(0,90,0) ));
 					L2 = L2 = L2 * 0.5f;					
 					JPoint p6 = p3-L2;

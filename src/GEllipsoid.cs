@@ -30,7 +30,7 @@ namespace Teltatro {
 			colors.Add(Color2);
 			ColorSpace1D cps = new ColorSpace1D(steps,colors);
 			int counter = 0;
-			float DegStep = 180f/nPoints;
+			float DegStep = 180f/(nPoints-1);
 			float CooStep = (float)1/nPoints;
 			int cst = 0;
 			
@@ -38,7 +38,7 @@ namespace Teltatro {
 			float y = 0;
 			float LatDeg = -90;
 			for (int lat=0; lat<nPoints; lat++) {
-				JColor C = cps.GetColor((float)lat/(float)nPoints);
+				JColor C = cps.GetColor((float)lat/(float)(nPoints-1));
 				if (LatDeg > 90) LatDeg = 90;
 				if (lat == nPoints-1) LatDeg = 90;
 				HorizontalEllipseResult HER = JEllipsoid.getEllipseHorizontal(LatDeg);

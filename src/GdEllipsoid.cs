@@ -62,7 +62,7 @@ namespace Teltatro
             int NumberOfVertices = nPoints * nPoints;
             JdVertex[] vertices = new JdVertex[NumberOfVertices];
             int nCurrentVertex = 0;
-            double offset = (double)180 / nPoints;
+            double offset = (double)180 / (nPoints - 1);
             double TxtOffset = (double)1 / nPoints;
             int cnt = 0;
             double CurrTHeight = 1.0f;

@@ -82,7 +82,7 @@ namespace Teltatro
         }
         private ArrayList TessInfo;
         /// <summary>
-        /// Points added to the polygon where its contours cross (ToGeoObject3D_2)
+        /// Points added to the polygon where its contours cross
         /// </summary>
         public JdVertex[] AdditionalRenderPoints = new JdVertex[0];
         /// <summary>
@@ -231,6 +231,10 @@ namespace Teltatro
             while (!tess.TesselationFinished());
             m_IsTesselated = true;
             this.TessInfo = tess.TessInfo();
+            JVertex[] Added = tess.GetAddionalRenderPoints();
+            AdditionalRenderPoints = new JdVertex[Added.Length];
+            for (int i = 0; i < Added.Length; i++)
+                AdditionalRenderPoints[i] = new JdVertex(new JdPoint(Added[i].Position.x, Added[i].Position.y, Added[i].Position.z), Added[i].Color);
         }
         /// <summary>
         /// Helper method to tesselate a mesh

@@ -32,6 +32,8 @@ namespace Teltatro
                             Vertices.Add(v);
                     }
                 }
+                foreach (JdVertex2D v in AdditionalRenderPoints)
+                    Vertices.Add(v);
                 JdVertex2D[] ret = new JdVertex2D[Vertices.Count];
                 for (int i = 0; i < Vertices.Count; i++)
                     ret[i] = (JdVertex2D)Vertices[i];
@@ -75,6 +77,10 @@ namespace Teltatro
         }
         private bool m_IsTesselated = false;
         private ArrayList TessInfo;
+        /// <summary>
+        /// Vertices added by the tesselator where contours cross, following the border and window vertices in AllPoints
+        /// </summary>
+        public JdVertex2D[] AdditionalRenderPoints = new JdVertex2D[0];
         /// <summary>
         /// Specifies if the polygon should be filled or not
         /// </summary>
@@ -192,6 +198,10 @@ namespace Teltatro
             while (!tess.TesselationFinished());
             m_IsTesselated = true;
             this.TessInfo = tess.TessInfo();
+            JVertex[] Added = tess.GetAddionalRenderPoints();
+            AdditionalRenderPoints = new JdVertex2D[Added.Length];
+            for (int i = 0; i < Added.Length; i++)
+                AdditionalRenderPoints[i] = new JdVertex2D(new JdPoint2D(Added[i].Position.x, Added[i].Position.y), Added[i].Color);
         }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Tao.OpenGl;
 using System.Collections;
+using System.Runtime.InteropServices;
 namespace Teltatro
 {
     public class ITesselatorDelegates
@@ -26,6 +27,17 @@ namespace Teltatro
 
         private Glu.GLUtesselator Tess;
 
+        // GLU's combine callback with the sizes of its arrays, which Mono needs and Tao's combine delegates lack;
+        // kept in m_Combine so that it is not collected while GLU may call it
+        private delegate void TessCombine([MarshalAs(UnmanagedType.LPArray, SizeConst = 3)] double[] coordinates, [MarshalAs(UnmanagedType.LPArray, SizeConst = 4)] IntPtr[] vertexData,
+            [MarshalAs(UnmanagedType.LPArray, SizeConst = 4)] float[] weight, [Out, MarshalAs(UnmanagedType.LPArray, SizeConst = 1)] IntPtr[] dataOut);
+        [DllImport("libGLU.so.1", EntryPoint = "gluTessCallback")]
+        private static extern void gluTessCallback(Glu.GLUtesselator tess, int which, TessCombine func);
+        private TessCombine m_Combine;
+
+        // index of the next combined vertex: one after the highest index passed to Vertex
+        private int NextIdx = 0;
+
         public ITesselatorDelegates.DelegateBegin BeginCallback;
         public ITesselatorDelegates.DelegateEnd EndCallback;
         public ITesselatorDelegates.DelegateVertex VertexCallback;
@@ -34,8 +46,13 @@ namespace Teltatro
         public void InitTesselator(bool Runtime)
         {
             this.m_Runtime = Runtime;
-            /// Creates the tesselator
+            /// Creates the tesselator, deleting the one of an earlier InitTesselator, and starts empty
+            if (!Tess.Equals(new Glu.GLUtesselator())) Glu.gluDeleteTess(Tess);
             Tess = Glu.gluNewTess();
+            this.Tesselated = new ArrayList();
+            this.tidx = 0;
+            this.AdditionalRenderPoints = new List<JVertex>();
+            this.NextIdx = 0;
 
             /// Set the callbacks
             // 100100 -> GLU_TESS_BEGIN 
@@ -47,10 +64,15 @@ namespace Teltatro
             // 100103 -> GLU_TESS_ERROR  
             Glu.gluTessCallback(Tess, 100103, new Glu.TessErrorCallback(TessErrorCallBack));
             // 100105 -> GLU_TESS_COMBINE  
-            Glu.gluTessCallback(Tess, 100105, new Glu.TessCombineCallback1(TessCombineCallBack));
+            gluTessCallback(Tess, 100105, this.m_Combine = new TessCombine(TessCombineCallBack));
 
             this.EndTess = false;
 
+        }
+
+        ~JGluTesselator()
+        {
+            if (!Tess.Equals(new Glu.GLUtesselator())) Glu.gluDeleteTess(Tess);
         }
 
 
@@ -116,20 +138,24 @@ namespace Teltatro
             throw new Exception(errorCode + " -> " + strError); 
         }
 
-        private void TessCombineCallBack(double[] coordinates, double[] vertexData, float[] weight, double[] dataOut)
+        // GLU's new vertex where edges cross or vertices meet: it gets the next index, which GLU hands to the vertex callback
+        private void TessCombineCallBack(double[] coordinates, IntPtr[] vertexData, float[] weight, IntPtr[] dataOut)
         {
             double[] NewData = new double[7];
             NewData[0] = coordinates[0];
             NewData[1] = coordinates[1];
             NewData[2] = coordinates[2];
+            NewData[3] = 1;
             NewData[4] = 1;
             NewData[5] = 1;
             NewData[6] = 1;
 
 
-            dataOut = NewData;
+            dataOut[0] = new IntPtr(this.NextIdx++);
             JVertex v = new JVertex(new JPoint((float)coordinates[0], (float)coordinates[1], (float)coordinates[2]), new JColor((float)NewData[3], (float)NewData[4], (float)NewData[5]));
             this.AdditionalRenderPoints.Add(v);
+            if (this.CombineCallback != null)
+                this.CombineCallback(coordinates, new double[] { vertexData[0].ToInt32(), vertexData[1].ToInt32(), vertexData[2].ToInt32(), vertexData[3].ToInt32() }, weight, new double[] { dataOut[0].ToInt32() });
         }
 
 		public bool TesselationFinished()
@@ -159,6 +185,7 @@ namespace Teltatro
 
         public void Vertex(double x, double y, double z, int idx)
         {
+            if (idx >= this.NextIdx) this.NextIdx = idx + 1;
             Glu.gluTessVertex(this.Tess, new double[] { x, y, z }, new IntPtr(idx));
         }
 

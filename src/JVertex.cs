@@ -16,7 +16,7 @@ namespace Teltatro
             Position = new JPoint(0, 0, 0);
             Color = new JColor(1, 1, 1);
             Normal = new Vector3(0, 0, 1);
-            TextureCoords = new JPoint2D[2];
+            TextureCoords = new JPoint2D[1];
             TextureCoords[0] = new JPoint2D(0, 0);
         }
 

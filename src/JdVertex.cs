@@ -20,7 +20,7 @@ namespace Teltatro
            Position = new JdPoint(0, 0, 0);
            Color = new JColor(1f, 1f, 1f);
            Normal = new dVector3(0, 0, 1);
-           TextureKoords = new JdPoint2D[2];
+           TextureKoords = new JdPoint2D[1];
            TextureKoords[0] = new JdPoint2D(0, 0);
         }
 
@@ -263,10 +263,10 @@ namespace Teltatro
                         this.m_Positions[PosIndex + 1] == y &&
                         this.m_Positions[PosIndex + 2] == z)
                     {
-                        if (this.m_Colors[ColorIndex] == Red &&
-                            this.m_Colors[ColorIndex + 1] == Green &&
-                            this.m_Colors[ColorIndex + 2] == Blue &&
-                            this.m_Colors[ColorIndex + 3] == Alpha)
+                        if (this.m_Colors[ColorIndex] == (float)Red &&
+                            this.m_Colors[ColorIndex + 1] == (float)Green &&
+                            this.m_Colors[ColorIndex + 2] == (float)Blue &&
+                            this.m_Colors[ColorIndex + 3] == (float)Alpha)
                         {
                             if (this.m_TexturCoords[TextIndex] == TexX &&
                                 this.m_TexturCoords[TextIndex + 1] == TexY)
@@ -289,10 +289,10 @@ namespace Teltatro
                     if (this.m_Positions[PosIndex] == x &&
                         this.m_Positions[PosIndex + 1] == y)
                     {
-                        if (this.m_Colors[ColorIndex] == Red &&
-                            this.m_Colors[ColorIndex + 1] == Green &&
-                            this.m_Colors[ColorIndex + 2] == Blue &&
-                            this.m_Colors[ColorIndex + 3] == Alpha)
+                        if (this.m_Colors[ColorIndex] == (float)Red &&
+                            this.m_Colors[ColorIndex + 1] == (float)Green &&
+                            this.m_Colors[ColorIndex + 2] == (float)Blue &&
+                            this.m_Colors[ColorIndex + 3] == (float)Alpha)
                         {
                             if (this.m_TexturCoords[TextIndex] == TexX &&
                                 this.m_TexturCoords[TextIndex + 1] == TexY)

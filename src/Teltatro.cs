@@ -305,7 +305,7 @@ namespace Teltatro
 		private void Tesselate2(WindingRule WindingRule)
 		{
 			ITesselator T = new JAltTesselator();
-			((JAltTesselator)T).VIdx = AllPoints.Length;
+			((JAltTesselator)T).VIdx = AllPoints.Length - AdditionalRenderPoints.Length;
 			T.InitTesselator(false);
 			T.SetWindingRule(WindingRule);
 			T.BeginPolygon();
@@ -418,7 +418,7 @@ namespace Teltatro
 		public GPolygon2D[] WindowPolygons;
 		
 		/// <summary>
-		/// Punkte des Polygons: Außenrand und Fenster-Ränder
+		/// Punkte des Polygons: Außenrand, Fenster-Ränder und zusätzliche Renderpunkte
 		/// </summary>
 		public JVertex2D[] AllPoints {
 			get {
@@ -429,6 +429,8 @@ namespace Teltatro
 					foreach(GPolygon2D Pg in WindowPolygons)
 						foreach(JVertex2D P in Pg.BorderPoints)
 							Al.Add(P);
+				foreach(JVertex2D P in AdditionalRenderPoints)
+					Al.Add(P);
 				JVertex2D[] Vs = new JVertex2D[Al.Count];
 				for(int i=0;i<Al.Count;i++)
 					Vs[i] = (JVertex2D)Al[i];
@@ -472,6 +474,10 @@ namespace Teltatro
 		/// </summary>
 		private bool m_IsTesselated = false;
 		private ArrayList TessInfo;
+		/// <summary>
+		/// Punkte, die dem Polygon beim Tesselieren zur korrekten Darstellung hinzugefuegt werden
+		/// </summary>
+		public JVertex2D[] AdditionalRenderPoints = new JVertex2D[0];
 		public bool Fill = true;
 
 		private ArrayList BorderPointsAsDoubles = new ArrayList();
@@ -564,6 +570,10 @@ namespace Teltatro
 			m_IsTesselated = true;
 
 			TessInfo = T.TessInfo();
+			JVertex[] Added = T.GetAddionalRenderPoints();
+			AdditionalRenderPoints = new JVertex2D[Added.Length];
+			for(int i=0;i<Added.Length;i++)
+				AdditionalRenderPoints[i] = new JVertex2D(new JPoint2D(Added[i].Position.x, Added[i].Position.y), Added[i].Color);
 		}
 		#endregion
 	}

@@ -110,8 +110,8 @@ namespace Teltatro
             }
             set
             {
-                _NodeSphere = value;
                 if (float.IsInfinity(value.Pm.y)) throw new Exception("buh");
+                _NodeSphere = value;
             }
         }
         public void SetNodeSpherePosition(JPoint PosNew)

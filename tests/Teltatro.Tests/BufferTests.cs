@@ -76,6 +76,9 @@ namespace Teltatro.Tests
                 Assert.Equal(-1, Contains(Other));
             }
 
+            // found by colours such as one tenth, given as double
+            Assert.Equal(0, new JdVertexBuffer(new[] { new JdVertex(new JdPoint(1, 2, 3), new JColor(0.1f, 0.2f, 0.3f, 0.7f)) }).Contains(1, 2, 3, 0.1, 0.2, 0.3, 0.7, 0, 0));
+
             B.UpdateVertexPositions(new[] { new JdPoint(7, 8, 9) });
             Assert.Equal("nVertices: 2P: (7/8/9)P: (4/5/6)", B.ToString());
         }

@@ -91,6 +91,9 @@ namespace Teltatro.Tests
             Assert.All(Ps.Skip(n * (n - 1)), P => Assert.True(Dist(P, new JPoint(1, 3, 3)) < 1e-5));
             for (int Ring = 1; Ring < n; Ring++)
                 Assert.True(Ps[Ring * n].y > Ps[(Ring - 1) * n].y);
+            // evenly spaced in latitude from -90 to 90 degrees
+            for (int Ring = 0; Ring < n; Ring++)
+                Assert.Equal(2 + Math.Sin(Math.PI * (Ring / (n - 1.0) - 0.5)), Ps[Ring * n].y, 4);
             Assert.Equal(PrimitiveTypes.TRIANGLES, Field<PrimitiveTypes[]>(GO, "m_PrimitiveTypes")[0]);
 
             JPoint[] Sphere = Vertices(new GSphere(new JSphere(Pm, 2), n, C, C).ToGeoObject3D());
@@ -103,6 +106,7 @@ namespace Teltatro.Tests
             Assert.All(dPs, P => Assert.Equal(1, Math.Pow((P.x - 1) / 3, 2) + Math.Pow(P.y - 2, 2) + Math.Pow((P.z - 3) / 2, 2), 9));
             Assert.Equal(1, dPs[0].y, 9);
             Assert.Equal(3, dPs[n * n - 1].y, 9);
+            Assert.Equal(2 + Math.Sin(Math.PI * (6 / 7.0 - 0.5)), dPs[6 * n].y, 9);
         }
 
         /// <summary>The six quads of a box: each is a face (four distinct corners sharing one coordinate, walked
@@ -140,6 +144,13 @@ namespace Teltatro.Tests
             Assert.Equal(8, dPs.Select(P => Math.Round(P.x, 6) + "/" + Math.Round(P.y, 6) + "/" + Math.Round(P.z, 6)).Distinct().Count());
             Assert.Equal(4, dPs.Max(P => Math.Abs(P.x)), 9);
             AssertSixFaces(dPs.Select(P => new[] { P.x, P.y, P.z }).ToArray(), Field<IndexBuffer[]>(dGO, "m_IndexBuffers")[0].m_Indices);
+
+            // Not filled: the twelve edges as lines.
+            JdGeoObject3D dLines = new GdBox(new JdBox(new JdPoint(0, 0, 0), new JdPoint(2, 4, 6), M), C) { Fill = false }.TodGeoObject3D();
+            Assert.Equal(PrimitiveTypes.LINES, dLines.m_PrimitiveTypes[0]);
+            int[] E = dLines.m_IndexBuffers[0].m_Indices;
+            Assert.Equal(12, Enumerable.Range(0, 12).Select(k => Math.Min(E[2 * k], E[2 * k + 1]) * 8 + Math.Max(E[2 * k], E[2 * k + 1])).Distinct().Count());
+            Assert.All(Enumerable.Range(0, 12), k => Assert.Equal(2, new[] { dPs[E[2 * k]].x - dPs[E[2 * k + 1]].x, dPs[E[2 * k]].y - dPs[E[2 * k + 1]].y, dPs[E[2 * k]].z - dPs[E[2 * k + 1]].z }.Count(d => Math.Abs(d) < 1e-9)));
         }
 
         [Fact]
@@ -249,6 +260,13 @@ namespace Teltatro.Tests
                 JPoint[] TipPoints = Parts.SelectMany(Vertices).ToArray();
                 Assert.All(TipPoints, P => Assert.InRange(P.y, 9 - 1e-4, 10 + 1e-4));
                 Assert.Contains(new JPoint(1, 10, 0), TipPoints);
+            }
+            // A pyramid along z or along x: four base corners around the shaft.
+            foreach (Vector3 Dir in new[] { new Vector3(0, 0, 5), new Vector3(5, 0, 0) })
+            {
+                GeoObject3D[] Sides = new GArrow(new JPoint(0, 0, 0), Dir, 10, 2, TipArrowType.Pyramid, C).ToGeoObject3D().m_SubObjects.Cast<GeoObject3D>().Skip(1).ToArray();
+                Assert.All(Sides, Part => Assert.NotEqual("Error", Part.m_Name));
+                Assert.Equal(5, Sides.SelectMany(Vertices).Select(P => Math.Round(P.x, 3) + "/" + Math.Round(P.y, 3) + "/" + Math.Round(P.z, 3)).Distinct().Count());
             }
         }
     }

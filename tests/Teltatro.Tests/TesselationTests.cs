@@ -67,6 +67,30 @@ namespace Teltatro.Tests
             Assert.Equal(new JPoint(1, 1, 0), Pg.AllPoints[4].Position);
             Assert.Equal(2, Area(GO), 4);
             Assert.All(Triangles(GO), T => Assert.Contains(new JPoint(1, 1, 0), T));
+            // Tesselated again, the crossing keeps number 4.
+            Pg.ToGeoObject3D_2(WindingRule.Odd, true, true, true, false);
+            Assert.All(Pg.TesselateIndices.Cast<ArrayList>().SelectMany(L => L.Cast<object>().Skip(1).Cast<int>()), i => Assert.InRange(i, 0, 4));
+
+            // JGluTesselator: GLU's combine callback makes the crossing white vertex 4 and tells a set callback, on each InitTesselator.
+            GPolygon gPg = Polygon(Ps);
+            GeoObject3D gGO = gPg.ToGeoObject3D();
+            Assert.Equal(new JPoint(1, 1, 0), gPg.AllPoints[4].Position);
+            Assert.Equal(new JColor(1, 1, 1), gPg.AdditionalRenderPoints[0].Color);
+            Assert.Equal(2, Area(gGO), 4);
+            ITesselator GT = new JGluTesselator();
+            List<double> Told = new List<double>();
+            GT.SetCombineCallback((c, v, w, o) => Told.Add(o[0]));
+            for (int k = 0; k < 2; k++)
+            {
+                GT.InitTesselator(false); GT.BeginPolygon(); GT.BeginContour();
+                for (int i = 0; i < 4; i++) GT.Vertex(Ps[i].x, Ps[i].y, 0, i);
+                GT.EndContour(); GT.EndPolygon();
+            }
+            Assert.Equal(new double[] { 4, 4 }, Told);
+            Assert.Single(GT.GetAddionalRenderPoints());
+            Assert.Equal(5, new GdPolygon("Pg", new JdPolygon(Ps.Select(P => new JdPoint(P.x, P.y, P.z)).ToArray()), C).TodGeoObject3D().m_VertexBuffer.m_nVertics);
+            Assert.Contains("nVertices   : 5", new GPolygon2D(new JPolygon2D(Ps.Select(P => new JPoint2D(P.x, P.y)).ToArray()), C).ToGeoObject2D().ToString());
+            Assert.Contains("nVertices   : 5", new GdPolygon2D(new JdPolygon2D(Ps.Select(P => new JdPoint2D(P.x, P.y)).ToArray()), C).ToGeoObject2D().ToString());
 
             // GdPolygon leaves VIdx unset: the crossing is numbered after the highest index it passed.
             GdPolygon dPg = new GdPolygon("Pg", new JdPolygon(Ps.Select(P => new JdPoint(P.x, P.y, P.z)).ToArray()), C);

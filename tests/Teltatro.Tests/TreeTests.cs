@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Xunit;
 
@@ -74,6 +75,9 @@ namespace Teltatro.Tests
             ST.M = JMatrix44.Translation3D(new Vector3(0, 0, 5));
             Assert.Equal(new JPoint(1, 0, 5), ST.NodeSphere.Pm);
             Assert.Equal(1, ST.GetLevels());
+            // A sphere with an infinite y is refused and not kept.
+            Assert.ThrowsAny<Exception>(() => ST.NodeSphere = new JSphere(new JPoint(0, float.PositiveInfinity, 0), 1));
+            Assert.Equal(new JPoint(1, 0, 5), ST.NodeSphere.Pm);
         }
 
         [Fact]
