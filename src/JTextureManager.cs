@@ -345,16 +345,16 @@ namespace Teltatro
 
 
             int[] tmp = { Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Z_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Z_ARB };
-            int[] temppointer = new int[6];
+            int[] temppointer = new int[1];
 
-            Gl.glGenTextures(6, temppointer);
+            Gl.glGenTextures(1, temppointer);
             for (int i = 0; i < 6; i++)
             {
                 int ImageWidth = SkyboxImages[i].Bitmap.Width;
                 int ImageHeight = SkyboxImages[i].Bitmap.Height;
 
-                TextureMap[SkyboxImages[i]] = temppointer[i];
-                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, temppointer[i]);
+                TextureMap[SkyboxImages[i]] = temppointer[0];
+                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, temppointer[0]);
 
                 //Texture always need min mag filtering
                 Gl.glTexParameteri(Gl.GL_TEXTURE_CUBE_MAP_ARB, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);

@@ -13,7 +13,13 @@ namespace Teltatro
             this.D = D;
         }
 
-        public void SetOrigin(JPoint OriginNew) { m_Origin = OriginNew; }
+        // the camera keeps following: the new origin becomes the offset D in the object's turned axes
+        public void SetOrigin(JPoint OriginNew)
+        {
+            Vector3 W = OriginNew - Object.m_Orientation.Position;
+            float[,] m = Object.m_mRotation.m;
+            D = new Vector3(W.x * m[0, 0] + W.y * m[0, 1] + W.z * m[0, 2], W.x * m[1, 0] + W.y * m[1, 1] + W.z * m[1, 2], W.x * m[2, 0] + W.y * m[2, 1] + W.z * m[2, 2]);
+        }
         public override JPoint Origin
         {
             get
@@ -48,7 +54,8 @@ namespace Teltatro
             this.D = D;
         }
 
-        public void SetOrigin(JPoint OriginNew) { m_Origin = OriginNew; }
+        // the camera keeps following: the new origin becomes the offset D
+        public void SetOrigin(JPoint OriginNew) { D = OriginNew - Object.m_Orientation.Position; }
         public override JPoint Origin
         {
             get { return Object.m_Orientation.Position + D; }

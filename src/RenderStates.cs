@@ -262,6 +262,7 @@ namespace Teltatro
             m_StencilFunction = Gl.GL_ALWAYS;
             StencilRef = 1;
             StencilMask = 1;
+            m_StencilOPZPass = Gl.GL_REPLACE;
         }
 
         public void StencilReady()

@@ -200,6 +200,7 @@ namespace Teltatro
             g_RenderWindow=RenderWindow;
             g_DeviceInputEventWindow=DeviceInputEventWindow;
             SetGLWindow(RenderWindow,out g_hDC,out g_hRC);
+            InitGL(CreateStencilBuffer);
             DeviceInputEventWindow.Resize+=new EventHandler(ResizeGL);
             DeviceInputEventWindow.KeyDown+=new KeyEventHandler (KeyDown);
             DeviceInputEventWindow.KeyUp+=new KeyEventHandler (KeyUp);
@@ -215,13 +216,15 @@ namespace Teltatro
         {
             // Set Flags
             CreateStencilBuffer=CreateStencilBuf;
-
-            // Init Static thingies
-            if(!g_Inited) Init();
             
             g_RenderWindow=RenderWindow;
             g_DeviceInputEventWindow=DeviceInputEventWindow;
             SetGLWindow(RenderWindow,out g_hDC,out g_hRC);
+
+            // Init Static thingies, and the GL state of this window's context
+            if(!g_Inited) Init();
+            else InitGL(CreateStencilBuffer);
+
             DeviceInputEventWindow.Resize+=new EventHandler(ResizeGL);
             DeviceInputEventWindow.KeyDown+=new KeyEventHandler (KeyDown);
             DeviceInputEventWindow.KeyUp+=new KeyEventHandler (KeyUp);
@@ -238,13 +241,15 @@ namespace Teltatro
         {
             // Set Flags
             CreateStencilBuffer=CreateStencilBuf;
-
-            // Init Static thingies
-            if(!g_Inited) Init();
             
             g_RenderWindowUC=RenderWindow;
             g_DeviceInputEventWindowUC=DeviceInputEventWindow;
             SetGLWindow3(RenderWindow,out g_hDC,out g_hRC);
+
+            // Init Static thingies, and the GL state of this window's context
+            if(!g_Inited) Init();
+            else InitGL(CreateStencilBuffer);
+
             DeviceInputEventWindow.Resize+=new EventHandler(ResizeGLUC);
             DeviceInputEventWindow.KeyDown+=new KeyEventHandler (KeyDown);
             DeviceInputEventWindow.KeyUp+=new KeyEventHandler (KeyUp);
@@ -261,10 +266,11 @@ namespace Teltatro
             // Set Flags
             CreateStencilBuffer=CreateStencilBuf;
             
-            // Init Static thingies
-            if(!g_Inited) Init();
-
             SetGLWindow2(RenderWindowHandle,out g_hDC,out g_hRC);
+
+            // Init Static thingies, and the GL state of this window's context
+            if(!g_Inited) Init();
+            else InitGL(CreateStencilBuffer);
 
             // Tell OpenGL how wide the visible area is.
             ResizeGL(Width,Height);
@@ -277,9 +283,6 @@ namespace Teltatro
             // Set Flags
             CreateStencilBuffer=CreateStencilBuf;
             
-            // Init Static thingies
-            if(!g_Inited) Init();
-
             g_RenderWindow=new Form();
             g_RenderWindow.Text=Name;
             g_RenderWindow.Show();
@@ -289,6 +292,10 @@ namespace Teltatro
             g_DeviceInputEventWindow=g_RenderWindow;
 
             SetGLWindow(g_RenderWindow,out g_hDC,out g_hRC);
+
+            // Init Static thingies, and the GL state of this window's context
+            if(!g_Inited) Init();
+            else InitGL(CreateStencilBuffer);
 
             g_DeviceInputEventWindow.Activated += new EventHandler(Activate);
             g_DeviceInputEventWindow.Deactivate += new EventHandler(Deactivate);
@@ -1706,6 +1713,7 @@ namespace Teltatro
             bmp.UnlockBits(bmp_data);
 		    bmp.RotateFlip(System.Drawing.RotateFlipType.Rotate180FlipX);
             bmp.Save(string.IsNullOrEmpty(FileName) ? "Screenshot.jpg" : FileName,System.Drawing.Imaging.ImageFormat.Jpeg);
+            bmp.Dispose();
         }
 
         public System.Drawing.Bitmap GetFramebufferAsBitmap()
@@ -1861,7 +1869,7 @@ namespace Teltatro
         public void CalcTime()
         {
             DateTime now=System.DateTime.Now;
-            g_dTime=(now-g_Time).Milliseconds;
+            g_dTime=(int)(now-g_Time).TotalMilliseconds;
             if(g_dTime==0) return;
             g_Time=now;
             g_FPS=1000/g_dTime;

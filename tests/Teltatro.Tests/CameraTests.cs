@@ -78,6 +78,13 @@ namespace Teltatro.Tests
                 Near(5, Behind.Origin.x);
                 Assert.Equal(new JPoint(10, 5, 0), Above.Origin);
                 Assert.Equal(new JPoint(10, 0, 0), Above.LookAt);
+                // a set origin is taken, and both cams follow the object from there
+                Behind.SetOrigin(new JPoint(10, 0, 3));
+                Above.SetOrigin(new JPoint(10, 0, 3));
+                Ship.Position = new JPoint(20, 0, 0);
+                Near(20, Behind.Origin.x);
+                Near(3, Behind.Origin.z);
+                Assert.Equal(new JPoint(20, 0, 3), Above.Origin);
             }
         }
 

@@ -220,6 +220,9 @@ namespace Teltatro.Tests
 
                 JTextureManager.LoadSkybox(new JImage[] { Image, Image, Image, Image, Image, Image });
                 Assert.True(Gl.glIsEnabled(Gl.GL_TEXTURE_CUBE_MAP_ARB));
+                // all six faces are in the one bound cube map
+                Gl.glGetTexLevelParameteriv(Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, 0, Gl.GL_TEXTURE_WIDTH, Bound);
+                Assert.Equal(4, Bound[0]);
                 JTextureManager.EnabledMultiTexture();
                 Assert.True(JTextureManager.IsMultiTextureEnable());
             }
@@ -275,6 +278,11 @@ namespace Teltatro.Tests
                 Gl.glGetIntegerv(Gl.GL_STENCIL_FUNC, Func);
                 Assert.Equal(Gl.GL_EQUAL, Func[0]);
                 Assert.True(TestWindow.Near(Color.Lime, T.Frame().GetPixel(160, 120)));
+                // the next frame's write pass writes into the stencil again
+                Pass.RenderStates.ActivateWriteToScencil();
+                Pass.RenderStates.SetRenderStates();
+                Gl.glGetIntegerv(Gl.GL_STENCIL_PASS_DEPTH_PASS, Func);
+                Assert.Equal(Gl.GL_REPLACE, Func[0]);
             }
         }
 

@@ -11,6 +11,10 @@ namespace Teltatro.Tests
     {
         static void AssertDraws(TeltatroGLWindow Win, int Width, int Height)
         {
+            // InitGL's setup reached this window's own context
+            int[] Hint = new int[1];
+            Gl.glGetIntegerv(Gl.GL_PERSPECTIVE_CORRECTION_HINT, Hint);
+            Assert.Equal(Gl.GL_NICEST, Hint[0]);
             Win.ClearColor = new JColor(0, 0, 1);
             Win.Render();
             Bitmap Frame = Win.GetFramebufferAsBitmap();
@@ -59,6 +63,12 @@ namespace Teltatro.Tests
                     Assert.Equal(4, Frames);
                     W.KeysInput.m_Keys[(int)Keys.Escape] = false;
                 }
+                // a frame gap over a second counts whole
+                W.CalcTime();
+                Thread.Sleep(1100);
+                W.CalcTime();
+                Assert.InRange(W.dTime, 1100, 2000);
+
                 W.KeysInput.m_Keys[(int)Keys.Escape] = true;
                 W.Run();
                 W.RunWithPhysix();
