@@ -56,15 +56,15 @@ namespace Teltatro
 
             /// Set the callbacks
             // 100100 -> GLU_TESS_BEGIN 
-            Glu.gluTessCallback(Tess, 100100, new Glu.TessBeginCallback(TessBeginCallBack));
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_BEGIN, new Glu.TessBeginCallback(TessBeginCallBack));
             // 100101 -> GLU_TESS_VERTEX 
-            Glu.gluTessCallback(Tess, 100101, new Glu.TessVertexCallback(TessVertexCallBack));
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_VERTEX, new Glu.TessVertexCallback(TessVertexCallBack));
             // 100102 -> GLU_TESS_END 
-            Glu.gluTessCallback(Tess, 100102, new Glu.TessEndCallback(TessEndCallBack));
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_END, new Glu.TessEndCallback(TessEndCallBack));
             // 100103 -> GLU_TESS_ERROR  
-            Glu.gluTessCallback(Tess, 100103, new Glu.TessErrorCallback(TessErrorCallBack));
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_ERROR, new Glu.TessErrorCallback(TessErrorCallBack));
             // 100105 -> GLU_TESS_COMBINE  
-            gluTessCallback(Tess, 100105, this.m_Combine = new TessCombine(TessCombineCallBack));
+            gluTessCallback(Tess, Glu.GLU_TESS_COMBINE, this.m_Combine = new TessCombine(TessCombineCallBack));
 
             this.EndTess = false;
 
@@ -228,35 +228,35 @@ namespace Teltatro
                     {
                         // 100140 -> GLU_TESS_WINDING_RULE
                         // 100134 -> GLU_TESS_WINDING_ABS_GEQ_TWO
-                        Glu.gluTessProperty(Tess, 100140, 100134);
+                        Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_ABS_GEQ_TWO);
                         break;
                     }
                 case WindingRule.Nevative:
                     {
                         // 100140 -> GLU_TESS_WINDING_RULE
                         // 100133 -> GLU_TESS_WINDING_NEGATIVE
-                        Glu.gluTessProperty(Tess, 100140, 100133);
+                        Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_NEGATIVE);
                         break;
                     }
                 case WindingRule.NonZero:
                     {
                         // 100140 -> GLU_TESS_WINDING_RULE
                         // 100131 -> GLU_TESS_WINDING_NONZERO
-                        Glu.gluTessProperty(Tess, 100140, 100131);
+                        Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_NONZERO);
                         break;
                     }
                 case WindingRule.Odd:
                     {
                         // 100140 -> GLU_TESS_WINDING_RULE
                         // 100130 -> GLU_TESS_WINDING_ODD
-                        Glu.gluTessProperty(Tess, 100140, 100130);
+                        Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_ODD);
                         break;
                     }
                 case WindingRule.Positive:
                     {
                         // 100140 -> GLU_TESS_WINDING_RULE
                         // 100132 -> GLU_TESS_WINDING_POSITIVE
-                        Glu.gluTessProperty(Tess, 100140, 100132);
+                        Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_POSITIVE);
                         break;
                     }
             }
