@@ -24,7 +24,7 @@ namespace Teltatro
 
         private bool m_Runtime = false;
 
-        private int m_WindingRule = 100130;
+        private int m_WindingRule = Glu.GLU_TESS_WINDING_ODD;
 
         private int m_Error = 0;
 
@@ -130,12 +130,12 @@ namespace Teltatro
             this.m_Error = 0;
             Glu.GLUtesselator Tess = Glu.gluNewTess();
             // 100100 -> GLU_TESS_BEGIN, 100101 -> GLU_TESS_VERTEX, 100102 -> GLU_TESS_END, 100103 -> GLU_TESS_ERROR
-            Glu.gluTessCallback(Tess, 100100, this.m_Begin);
-            Glu.gluTessCallback(Tess, 100101, this.m_Vertex);
-            Glu.gluTessCallback(Tess, 100102, this.m_End);
-            Glu.gluTessCallback(Tess, 100103, this.m_ErrorCb);
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_BEGIN, this.m_Begin);
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_VERTEX, this.m_Vertex);
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_END, this.m_End);
+            Glu.gluTessCallback(Tess, Glu.GLU_TESS_ERROR, this.m_ErrorCb);
             // 100140 -> GLU_TESS_WINDING_RULE
-            Glu.gluTessProperty(Tess, 100140, this.m_WindingRule);
+            Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, this.m_WindingRule);
             Glu.gluTessBeginPolygon(Tess, IntPtr.Zero);
             for (int c = 0; c < this.m_Points.Count; c++)
             {
@@ -308,11 +308,11 @@ namespace Teltatro
             switch (WindingRule)
             {
                 // 100130 -> GLU_TESS_WINDING_ODD, 100131 -> NONZERO, 100132 -> POSITIVE, 100133 -> NEGATIVE, 100134 -> ABS_GEQ_TWO
-                case WindingRule.Odd: this.m_WindingRule = 100130; break;
-                case WindingRule.NonZero: this.m_WindingRule = 100131; break;
-                case WindingRule.Positive: this.m_WindingRule = 100132; break;
-                case WindingRule.Nevative: this.m_WindingRule = 100133; break;
-                case WindingRule.Abs_Geq_Two: this.m_WindingRule = 100134; break;
+                case WindingRule.Odd: this.m_WindingRule = Glu.GLU_TESS_WINDING_ODD; break;
+                case WindingRule.NonZero: this.m_WindingRule = Glu.GLU_TESS_WINDING_NONZERO; break;
+                case WindingRule.Positive: this.m_WindingRule = Glu.GLU_TESS_WINDING_POSITIVE; break;
+                case WindingRule.Nevative: this.m_WindingRule = Glu.GLU_TESS_WINDING_NEGATIVE; break;
+                case WindingRule.Abs_Geq_Two: this.m_WindingRule = Glu.GLU_TESS_WINDING_ABS_GEQ_TWO; break;
             }
         }
     }
