@@ -152,8 +152,7 @@ namespace Teltatro
                 int[] ib = new int[Res.Count - 1];
                 for (int k = 1; k < Res.Count; k++)
                 {
-                    int ind = (int)Res[k];
-                    ib[k - 1] = ind;
+                    ib[k - 1] = (int)Res[k];
                 }
                 IBs[i] = new IndexBuffer(ib);
             }
@@ -187,8 +186,7 @@ namespace Teltatro
                 int[] ib = new int[Res.Count - 1];
                 for (int k = 1; k < Res.Count; k++)
                 {
-                    int ind = (int)Res[k];
-                    ib[k - 1] = ind;
+                    ib[k - 1] = (int)Res[k];
                 }
                 IBs[i] = new IndexBuffer(ib);
             }
