@@ -695,7 +695,7 @@ namespace Teltatro
                 VertexArray,
                     IBf,
                     PrimitiveTypes.TRIANGLES,
-                (JImage)null);
+                null);
 
             return GeoObj;
         }
