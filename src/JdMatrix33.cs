@@ -28,8 +28,8 @@ namespace Teltatro
         /// </summary>
         public static JdMatrix33 Rotation2DDEG(double Degrees)
         {
-            double c = (double)Math.Cos(Degrees * Math.PI / 180.0);
-            double s = (double)Math.Sin(Degrees * Math.PI / 180.0);
+            double c = Math.Cos(Degrees * Math.PI / 180.0);
+            double s = Math.Sin(Degrees * Math.PI / 180.0);
             return new JdMatrix33(new double[,] { { c, s, 0 }, { -s, c, 0 }, { 0, 0, 1 } });
         }
 

@@ -29,9 +29,9 @@ namespace Teltatro
         /// </summary>
         public static JdMatrix44 RotationRightHandDEG(dVector3 Degrees)
         {
-            double cx = (double)Math.Cos(Degrees.x * Math.PI / 180.0), sx = (double)Math.Sin(Degrees.x * Math.PI / 180.0);
-            double cy = (double)Math.Cos(Degrees.y * Math.PI / 180.0), sy = (double)Math.Sin(Degrees.y * Math.PI / 180.0);
-            double cz = (double)Math.Cos(Degrees.z * Math.PI / 180.0), sz = (double)Math.Sin(Degrees.z * Math.PI / 180.0);
+            double cx = Math.Cos(Degrees.x * Math.PI / 180.0), sx = Math.Sin(Degrees.x * Math.PI / 180.0);
+            double cy = Math.Cos(Degrees.y * Math.PI / 180.0), sy = Math.Sin(Degrees.y * Math.PI / 180.0);
+            double cz = Math.Cos(Degrees.z * Math.PI / 180.0), sz = Math.Sin(Degrees.z * Math.PI / 180.0);
             JdMatrix44 Rx = new JdMatrix44(new double[,] { { 1, 0, 0, 0 }, { 0, cx, sx, 0 }, { 0, -sx, cx, 0 }, { 0, 0, 0, 1 } });
             JdMatrix44 Ry = new JdMatrix44(new double[,] { { cy, 0, -sy, 0 }, { 0, 1, 0, 0 }, { sy, 0, cy, 0 }, { 0, 0, 0, 1 } });
             JdMatrix44 Rz = new JdMatrix44(new double[,] { { cz, sz, 0, 0 }, { -sz, cz, 0, 0 }, { 0, 0, 1, 0 }, { 0, 0, 0, 1 } });
