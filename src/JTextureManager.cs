@@ -215,8 +215,8 @@ namespace Teltatro
         private static Bitmap ResizeToQuad(Bitmap Image, ref int imageWidth, ref int imageHeight)
         {
             int nextPOT;
-            if (Image.Width > Image.Height) nextPOT = (int)JMath.next_2_pot(Image.Width);
-            else nextPOT = (int)JMath.next_2_pot(Image.Height);
+            if (Image.Width > Image.Height) nextPOT = JMath.next_2_pot(Image.Width);
+            else nextPOT = JMath.next_2_pot(Image.Height);
 
             if (OpenGLCapabilities.GetMaxTextureSize() < nextPOT) nextPOT = OpenGLCapabilities.GetMaxTextureSize();
             Bitmap bmp = JImage.ResizePic(Image, nextPOT, nextPOT, true, Color.Black);
@@ -243,7 +243,7 @@ namespace Teltatro
                 if (Image.Width > Image.Height)
                 {
                     Scale = Image.Height / (float)Image.Width;
-                    temp1 = (int)JMath.next_2_pot(Image.Width);
+                    temp1 = JMath.next_2_pot(Image.Width);
                     if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
                     temp2 = (int)((float)temp1 * Scale);
                     Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
@@ -251,7 +251,7 @@ namespace Teltatro
                 else if (Image.Height > Image.Width)
                 {
                     Scale = Image.Width / (float)Image.Height;
-                    temp2 = (int)JMath.next_2_pot(Image.Height);
+                    temp2 = JMath.next_2_pot(Image.Height);
                     if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
                     temp1 = (int)((float)temp2 * Scale);
                     Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
@@ -259,9 +259,9 @@ namespace Teltatro
             }
             else
             {
-                temp1 = (int)JMath.next_2_pot(Image.Width);
+                temp1 = JMath.next_2_pot(Image.Width);
                 if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
-                temp2 = (int)JMath.next_2_pot(Image.Height);
+                temp2 = JMath.next_2_pot(Image.Height);
                 if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
                 Bmp = JImage.ResizePic2(Image, temp1, temp2);
             }
