@@ -237,33 +237,33 @@ namespace Teltatro
         {
             Bitmap Bmp = Image;
             float Scale;
-            int temp1, temp2;
+            int NewWidth, NewHeight;
             if (KeepAspectRatio)
             {
                 if (Image.Width > Image.Height)
                 {
                     Scale = Image.Height / (float)Image.Width;
-                    temp1 = JMath.next_2_pot(Image.Width);
-                    if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
-                    temp2 = (int)((float)temp1 * Scale);
-                    Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
+                    NewWidth = JMath.next_2_pot(Image.Width);
+                    if (OpenGLCapabilities.GetMaxTextureSize() < NewWidth) NewWidth = OpenGLCapabilities.GetMaxTextureSize();
+                    NewHeight = (int)((float)NewWidth * Scale);
+                    Bmp = JImage.ResizePic(Image, NewWidth, NewHeight, true, Color.Black);
                 }
                 else if (Image.Height > Image.Width)
                 {
                     Scale = Image.Width / (float)Image.Height;
-                    temp2 = JMath.next_2_pot(Image.Height);
-                    if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
-                    temp1 = (int)((float)temp2 * Scale);
-                    Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
+                    NewHeight = JMath.next_2_pot(Image.Height);
+                    if (OpenGLCapabilities.GetMaxTextureSize() < NewHeight) NewHeight = OpenGLCapabilities.GetMaxTextureSize();
+                    NewWidth = (int)((float)NewHeight * Scale);
+                    Bmp = JImage.ResizePic(Image, NewWidth, NewHeight, true, Color.Black);
                 }
             }
             else
             {
-                temp1 = JMath.next_2_pot(Image.Width);
-                if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
-                temp2 = JMath.next_2_pot(Image.Height);
-                if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
-                Bmp = JImage.ResizePic2(Image, temp1, temp2);
+                NewWidth = JMath.next_2_pot(Image.Width);
+                if (OpenGLCapabilities.GetMaxTextureSize() < NewWidth) NewWidth = OpenGLCapabilities.GetMaxTextureSize();
+                NewHeight = JMath.next_2_pot(Image.Height);
+                if (OpenGLCapabilities.GetMaxTextureSize() < NewHeight) NewHeight = OpenGLCapabilities.GetMaxTextureSize();
+                Bmp = JImage.ResizePic2(Image, NewWidth, NewHeight);
             }
 
             imageWidth = Bmp.Width;
