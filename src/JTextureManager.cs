@@ -344,17 +344,17 @@ namespace Teltatro
             Gl.glTexParameteri(Gl.GL_TEXTURE_CUBE_MAP_ARB, Gl.GL_TEXTURE_WRAP_R, Gl.GL_REPEAT);
 
 
-            int[] tmp = { Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Z_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Z_ARB };
-            int[] temppointer = new int[1];
+            int[] FaceTargets = { Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Z_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Z_ARB };
+            int[] CubeMapId = new int[1];
 
-            Gl.glGenTextures(1, temppointer);
+            Gl.glGenTextures(1, CubeMapId);
             for (int i = 0; i < 6; i++)
             {
                 int ImageWidth = SkyboxImages[i].Bitmap.Width;
                 int ImageHeight = SkyboxImages[i].Bitmap.Height;
 
-                TextureMap[SkyboxImages[i]] = temppointer[0];
-                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, temppointer[0]);
+                TextureMap[SkyboxImages[i]] = CubeMapId[0];
+                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, CubeMapId[0]);
 
                 //Texture always need min mag filtering
                 Gl.glTexParameteri(Gl.GL_TEXTURE_CUBE_MAP_ARB, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
@@ -365,8 +365,8 @@ namespace Teltatro
                 byte[] buff = BitmapToByteArray(SkyboxImages[i].Bitmap, false, ref ImageWidth, ref ImageHeight);
                 if (SkyboxImages[i].CreateMipMaps)
                     //load texture image		
-                    Glu.gluBuild2DMipmaps(tmp[i], Gl.GL_RGB, ImageWidth, ImageHeight, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
-                else Gl.glTexImage2D(tmp[i], 0, Gl.GL_RGB, ImageWidth, ImageHeight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
+                    Glu.gluBuild2DMipmaps(FaceTargets[i], Gl.GL_RGB, ImageWidth, ImageHeight, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
+                else Gl.glTexImage2D(FaceTargets[i], 0, Gl.GL_RGB, ImageWidth, ImageHeight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
 
             }
         }
