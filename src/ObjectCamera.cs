@@ -26,9 +26,9 @@ namespace Teltatro
             {
                 Vector3 vz = Vector3.TransformOrientation(new Vector3(0, 0, 1), Object.m_mRotation);
                 Vector3 vy = Vector3.TransformOrientation(new Vector3(0, 1, 0), Object.m_mRotation);
-                Vector3 vzx = Vector3.TransformOrientation(new Vector3(1, 0, 0), Object.m_mRotation);
+                Vector3 vx = Vector3.TransformOrientation(new Vector3(1, 0, 0), Object.m_mRotation);
 
-                return Object.m_Orientation.Position + vz * (D.z) + vy * (D.y) + vzx * D.x;
+                return Object.m_Orientation.Position + vz * (D.z) + vy * (D.y) + vx * D.x;
             }
         }
         public override JPoint LookAt
