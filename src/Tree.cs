@@ -162,14 +162,14 @@ namespace Teltatro
                 Ord.Add(index);
                 Rest = Rest / BranchDepth;
             }
-            List<int> ord = new List<int>();
+            List<int> Path = new List<int>();
             for (i = Level - 1; i >= 0; i--)
             {
-                ord.Add(Ord[i]);
+                Path.Add(Ord[i]);
             }
 
             SphereTree Tree = Root;
-            foreach (int o in ord)
+            foreach (int o in Path)
             {
                 i = o;
                 Tree = Tree.Children[i];
