@@ -48,13 +48,13 @@ namespace Teltatro
             {
                 if (XGL.KeysInput.KeyIsDown(Keys.I) || XGL.KeysInput.KeyIsDown(Keys.Up))
                 {
-                    Vector3 v = Orientation.vLookAt, vNorm = v;
+                    Vector3 vNorm = Orientation.vLookAt;
                     vNorm.Normalize();
                     Orientation.Position += vNorm * m_factor * 6.4f;
                 }
                 if (XGL.KeysInput.KeyIsDown(Keys.K) || XGL.KeysInput.KeyIsDown(Keys.Down))
                 {
-                    Vector3 v = Orientation.vLookAt, vNorm = v;
+                    Vector3 vNorm = Orientation.vLookAt;
                     vNorm.Normalize();
                     Orientation.Position -= vNorm * m_factor * 6.4f;
                 }
