@@ -158,8 +158,7 @@ namespace Teltatro
             int i;
             for (i = 0; i < Level; i++)
             {
-                int index = Rest % BranchDepth;
-                Ord.Add(index);
+                Ord.Add(Rest % BranchDepth);
                 Rest = Rest / BranchDepth;
             }
             List<int> Path = new List<int>();
