@@ -215,8 +215,8 @@ namespace Teltatro
         private static Bitmap ResizeToQuad(Bitmap Image, ref int imageWidth, ref int imageHeight)
         {
             int nextPOT;
-            if (Image.Width > Image.Height) nextPOT = (int)JMath.next_2_pot(Image.Width);
-            else nextPOT = (int)JMath.next_2_pot(Image.Height);
+            if (Image.Width > Image.Height) nextPOT = JMath.next_2_pot(Image.Width);
+            else nextPOT = JMath.next_2_pot(Image.Height);
 
             if (OpenGLCapabilities.GetMaxTextureSize() < nextPOT) nextPOT = OpenGLCapabilities.GetMaxTextureSize();
             Bitmap bmp = JImage.ResizePic(Image, nextPOT, nextPOT, true, Color.Black);
@@ -237,33 +237,33 @@ namespace Teltatro
         {
             Bitmap Bmp = Image;
             float Scale;
-            int temp1, temp2;
+            int NewWidth, NewHeight;
             if (KeepAspectRatio)
             {
                 if (Image.Width > Image.Height)
                 {
                     Scale = Image.Height / (float)Image.Width;
-                    temp1 = (int)JMath.next_2_pot(Image.Width);
-                    if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
-                    temp2 = (int)((float)temp1 * Scale);
-                    Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
+                    NewWidth = JMath.next_2_pot(Image.Width);
+                    if (OpenGLCapabilities.GetMaxTextureSize() < NewWidth) NewWidth = OpenGLCapabilities.GetMaxTextureSize();
+                    NewHeight = (int)((float)NewWidth * Scale);
+                    Bmp = JImage.ResizePic(Image, NewWidth, NewHeight, true, Color.Black);
                 }
                 else if (Image.Height > Image.Width)
                 {
                     Scale = Image.Width / (float)Image.Height;
-                    temp2 = (int)JMath.next_2_pot(Image.Height);
-                    if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
-                    temp1 = (int)((float)temp2 * Scale);
-                    Bmp = JImage.ResizePic(Image, temp1, temp2, true, Color.Black);
+                    NewHeight = JMath.next_2_pot(Image.Height);
+                    if (OpenGLCapabilities.GetMaxTextureSize() < NewHeight) NewHeight = OpenGLCapabilities.GetMaxTextureSize();
+                    NewWidth = (int)((float)NewHeight * Scale);
+                    Bmp = JImage.ResizePic(Image, NewWidth, NewHeight, true, Color.Black);
                 }
             }
             else
             {
-                temp1 = (int)JMath.next_2_pot(Image.Width);
-                if (OpenGLCapabilities.GetMaxTextureSize() < temp1) temp1 = OpenGLCapabilities.GetMaxTextureSize();
-                temp2 = (int)JMath.next_2_pot(Image.Height);
-                if (OpenGLCapabilities.GetMaxTextureSize() < temp2) temp2 = OpenGLCapabilities.GetMaxTextureSize();
-                Bmp = JImage.ResizePic2(Image, temp1, temp2);
+                NewWidth = JMath.next_2_pot(Image.Width);
+                if (OpenGLCapabilities.GetMaxTextureSize() < NewWidth) NewWidth = OpenGLCapabilities.GetMaxTextureSize();
+                NewHeight = JMath.next_2_pot(Image.Height);
+                if (OpenGLCapabilities.GetMaxTextureSize() < NewHeight) NewHeight = OpenGLCapabilities.GetMaxTextureSize();
+                Bmp = JImage.ResizePic2(Image, NewWidth, NewHeight);
             }
 
             imageWidth = Bmp.Width;
@@ -344,17 +344,17 @@ namespace Teltatro
             Gl.glTexParameteri(Gl.GL_TEXTURE_CUBE_MAP_ARB, Gl.GL_TEXTURE_WRAP_R, Gl.GL_REPEAT);
 
 
-            int[] tmp = { Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Z_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Z_ARB };
-            int[] temppointer = new int[1];
+            int[] FaceTargets = { Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_X_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Y_ARB, Gl.GL_TEXTURE_CUBE_MAP_POSITIVE_Z_ARB, Gl.GL_TEXTURE_CUBE_MAP_NEGATIVE_Z_ARB };
+            int[] CubeMapId = new int[1];
 
-            Gl.glGenTextures(1, temppointer);
+            Gl.glGenTextures(1, CubeMapId);
             for (int i = 0; i < 6; i++)
             {
                 int ImageWidth = SkyboxImages[i].Bitmap.Width;
                 int ImageHeight = SkyboxImages[i].Bitmap.Height;
 
-                TextureMap[SkyboxImages[i]] = temppointer[0];
-                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, temppointer[0]);
+                TextureMap[SkyboxImages[i]] = CubeMapId[0];
+                Gl.glBindTexture(Gl.GL_TEXTURE_CUBE_MAP_ARB, CubeMapId[0]);
 
                 //Texture always need min mag filtering
                 Gl.glTexParameteri(Gl.GL_TEXTURE_CUBE_MAP_ARB, Gl.GL_TEXTURE_MAG_FILTER, Gl.GL_LINEAR);
@@ -365,8 +365,8 @@ namespace Teltatro
                 byte[] buff = BitmapToByteArray(SkyboxImages[i].Bitmap, false, ref ImageWidth, ref ImageHeight);
                 if (SkyboxImages[i].CreateMipMaps)
                     //load texture image		
-                    Glu.gluBuild2DMipmaps(tmp[i], Gl.GL_RGB, ImageWidth, ImageHeight, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
-                else Gl.glTexImage2D(tmp[i], 0, Gl.GL_RGB, ImageWidth, ImageHeight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
+                    Glu.gluBuild2DMipmaps(FaceTargets[i], Gl.GL_RGB, ImageWidth, ImageHeight, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
+                else Gl.glTexImage2D(FaceTargets[i], 0, Gl.GL_RGB, ImageWidth, ImageHeight, 0, Gl.GL_RGB, Gl.GL_UNSIGNED_BYTE, buff);
 
             }
         }
