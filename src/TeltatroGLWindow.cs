@@ -539,7 +539,7 @@ namespace Teltatro
 	            if(g_CurrentSkybox==-1) PostMessage("No Skybox",3);
                 else
                 {
-		            si=(SkyBoxInfo)(g_Skyboxes[Skybox]);
+		            si=g_Skyboxes[Skybox];
 		            if(si.IsFloor == false) PostMessage("Skybox: "+si.Name,3);
 		            else PostMessage("Floor: "+si.Name,3);
                 }
@@ -998,12 +998,12 @@ namespace Teltatro
 
         public GeoObject2D GetGeoObject2D(long idx)
         {
-            return (GeoObject2D)(m_GeoObjects2D[idx]);
+            return m_GeoObjects2D[idx];
         }
 
         public GeoObject2D GetGeoObject2D(string ObID)
         {
-            return (GeoObject2D)(m_GeoObjects2D[ObID]);
+            return m_GeoObjects2D[ObID];
         }
 
         public long AddGeoObject3D(GeoObject3D Ob, XuWorldObjectType Type)
@@ -1228,13 +1228,13 @@ namespace Teltatro
             switch(Type)
             {
                 case XuWorldObjectType.FixedObject:
-                    return (GeoObject3D)(m_FixedObjects3D[idx]);
+                    return m_FixedObjects3D[idx];
                 case XuWorldObjectType.FixedObjectWithSubObjects:
-                    return (GeoObject3D)(m_FixedObjects3D2[idx]);
+                    return m_FixedObjects3D2[idx];
                 case XuWorldObjectType.MoveObject:
-                    return (GeoObject3D)(m_MoveObjects3D[idx]);
+                    return m_MoveObjects3D[idx];
                 case XuWorldObjectType.MoveWithSubObjects:
-                    return (GeoObject3D)(m_MoveObjects3D2[idx]);
+                    return m_MoveObjects3D2[idx];
                 case XuWorldObjectType.All:
                     throw new Exception(Type+" not allowed in GetGeoObject3D");
                 default:
@@ -1247,13 +1247,13 @@ namespace Teltatro
             switch(Type)
             {
                 case XuWorldObjectType.FixedObject:
-                    return (GeoObject3D)(m_FixedObjects3D[ObID]);
+                    return m_FixedObjects3D[ObID];
                 case XuWorldObjectType.FixedObjectWithSubObjects:
-                    return (GeoObject3D)(m_FixedObjects3D2[ObID]);
+                    return m_FixedObjects3D2[ObID];
                 case XuWorldObjectType.MoveObject:
-                    return (GeoObject3D)(m_MoveObjects3D[ObID]);
+                    return m_MoveObjects3D[ObID];
                 case XuWorldObjectType.MoveWithSubObjects:
-                    return (GeoObject3D)(m_MoveObjects3D2[ObID]);
+                    return m_MoveObjects3D2[ObID];
                 case XuWorldObjectType.All:
                     throw new Exception(Type+" not allowed in GetGeoObject3D");
                 default:
@@ -2072,7 +2072,7 @@ namespace Teltatro
                 
                 foreach(GeoObject3D s in render_List)
 		        {
-			        GeoObject3D g=(GeoObject3D)s;
+			        GeoObject3D g=s;
 			        if(g==null) continue;
 			        g.Render(g_LightEnabled);
 		        }
