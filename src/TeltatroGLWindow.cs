@@ -1669,7 +1669,7 @@ namespace Teltatro
         void Deactivate(object sender, System.EventArgs e)
         {
             g_active=false;
-            for(int i=0;i<265;i++) KeysInput.m_Keys[i]=false;
+            for(int i=0;i<JInput.m_nKeys;i++) KeysInput.m_Keys[i]=false;
         }
 
         void KeyDown(object sender, KeyEventArgs e)
