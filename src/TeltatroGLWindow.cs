@@ -462,8 +462,7 @@ namespace Teltatro
         public void SetFog(JColor Color, float Begin, float End, FogType Fogtype)
         {
             float[] fogColor;
-            float[] b=new float[4]{Color.Red, Color.Green, Color.Blue, Color.Alpha};
-            fogColor = b;
+            fogColor = new float[4]{Color.Red, Color.Green, Color.Blue, Color.Alpha};
 	        Gl.glFogfv(Gl.GL_FOG_COLOR,fogColor);
 
             Gl.glFogf(Gl.GL_FOG_START,Begin);
@@ -955,8 +954,7 @@ namespace Teltatro
                 MaxX.Check(pmax.x);
                 MaxY.Check(pmax.y);
             }
-            long Idx=m_GeoObjects2D.Add(Ob);
-	        return Idx;
+	        return m_GeoObjects2D.Add(Ob);
         }
 
         public void AddGeoObject2D(string ObID, GeoObject2D Ob)
@@ -1344,16 +1342,14 @@ namespace Teltatro
         }
         public JPoint2D getObjCoords(int x, int y)
         {
-	        JPoint2D Res=GeoObject2D.ScreenCoordToObjectCoords(
+	        return GeoObject2D.ScreenCoordToObjectCoords(
                 new JPoint2D((float)x,(float)y),g_Width,g_Height,g_BorderX,g_BorderY,true,g_Objects2DPMin,g_Objects2DPMax);
-            return Res;
         }
 
         public JPoint2D getScreenCoords(float x, float y)
         {
-	        JPoint2D Res=GeoObject2D.ObjectCoordsToScreenCoords(
+	        return GeoObject2D.ObjectCoordsToScreenCoords(
                 new JPoint2D(x,y),g_Width,g_Height,g_BorderX,g_BorderY,true,g_Objects2DPMin,g_Objects2DPMax);
-	        return Res;
         }
 
 //___________________________________
@@ -2042,8 +2038,7 @@ namespace Teltatro
 		        Gl.glDisableClientState(Gl.GL_EDGE_FLAG_ARRAY);
 
                 JPoint Origin=new JPoint();
-                Object x=g_Cameras[g_CamCur];
-		        JCamera c=(JCamera)x;
+		        JCamera c=(JCamera)g_Cameras[g_CamCur];
     	        Origin=c.Origin;
     	        JPoint LookAt=c.LookAt;
                 Vector3 Up=c.Up;
@@ -2094,11 +2089,9 @@ namespace Teltatro
                     foreach(RenderPass pass in RenderPasses)
                     {
                         pass.RenderStates.SetRenderStates();
-		                List<GeoObject3D> render_Passes=pass.ObjectList;
-                        foreach(GeoObject3D go in render_Passes)
+                        foreach(GeoObject3D go in pass.ObjectList)
                         {
-                            GeoObject3D g=go;
-                            g.Render(g_LightEnabled);
+                            go.Render(g_LightEnabled);
                         }
                     }
 			        DefaultRenderStates.SetRenderStates();
