@@ -353,25 +353,25 @@ namespace Teltatro
             FogTimer.Tick += new EventHandler(FogTimer_Tick);
 
             //text stuff
-            JText t1 = new JText("",new JPoint2D(10,g_Height-20),System.Drawing.Color.White,
+            JText leftUpText = new JText("",new JPoint2D(10,g_Height-20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextLU=g_TextObjects2D.Add(t1);
+            TextLU=g_TextObjects2D.Add(leftUpText);
 
-            JText t2 = new JText("",new JPoint2D(g_Width-200,20),System.Drawing.Color.White,
+            JText rightUpText = new JText("",new JPoint2D(g_Width-200,20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextRU=g_TextObjects2D.Add(t2);
+            TextRU=g_TextObjects2D.Add(rightUpText);
 
-            JText t3 = new JText("",new JPoint2D(10,20),System.Drawing.Color.White,
+            JText leftDownText = new JText("",new JPoint2D(10,20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextLD=g_TextObjects2D.Add(t3);
+            TextLD=g_TextObjects2D.Add(leftDownText);
 
-            JText t4 = new JText("",new JPoint2D(g_Width-200,g_Height-20),System.Drawing.Color.White,
+            JText rightDownText = new JText("",new JPoint2D(g_Width-200,g_Height-20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextRD=g_TextObjects2D.Add(t4);
+            TextRD=g_TextObjects2D.Add(rightDownText);
 
-            JText t5 = new JText("",new JPoint2D(g_Width/2-50,g_Height-40),System.Drawing.Color.Green,
+            JText messageText = new JText("",new JPoint2D(g_Width/2-50,g_Height-40),System.Drawing.Color.Green,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_18);
-            TextMessage=g_TextObjects2D.Add(t5);
+            TextMessage=g_TextObjects2D.Add(messageText);
             TextMessageTimer.Interval=3000;
             TextMessageTimer.Tick += new EventHandler(TextMessageTimer_Tick);
         }
