@@ -353,25 +353,25 @@ namespace Teltatro
             FogTimer.Tick += new EventHandler(FogTimer_Tick);
 
             //text stuff
-            JText t1 = new JText("",new JPoint2D(10,g_Height-20),System.Drawing.Color.White,
+            JText leftUpText = new JText("",new JPoint2D(10,g_Height-20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextLU=g_TextObjects2D.Add(t1);
+            TextLU=g_TextObjects2D.Add(leftUpText);
 
-            JText t2 = new JText("",new JPoint2D(g_Width-200,20),System.Drawing.Color.White,
+            JText rightUpText = new JText("",new JPoint2D(g_Width-200,20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextRU=g_TextObjects2D.Add(t2);
+            TextRU=g_TextObjects2D.Add(rightUpText);
 
-            JText t3 = new JText("",new JPoint2D(10,20),System.Drawing.Color.White,
+            JText leftDownText = new JText("",new JPoint2D(10,20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextLD=g_TextObjects2D.Add(t3);
+            TextLD=g_TextObjects2D.Add(leftDownText);
 
-            JText t4 = new JText("",new JPoint2D(g_Width-200,g_Height-20),System.Drawing.Color.White,
+            JText rightDownText = new JText("",new JPoint2D(g_Width-200,g_Height-20),System.Drawing.Color.White,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_10);
-            TextRD=g_TextObjects2D.Add(t4);
+            TextRD=g_TextObjects2D.Add(rightDownText);
 
-            JText t5 = new JText("",new JPoint2D(g_Width/2-50,g_Height-40),System.Drawing.Color.Green,
+            JText messageText = new JText("",new JPoint2D(g_Width/2-50,g_Height-40),System.Drawing.Color.Green,
                                  JTEXT_FONTS.GLUT_BITMAP_HELVETICA_18);
-            TextMessage=g_TextObjects2D.Add(t5);
+            TextMessage=g_TextObjects2D.Add(messageText);
             TextMessageTimer.Interval=3000;
             TextMessageTimer.Tick += new EventHandler(TextMessageTimer_Tick);
         }
@@ -462,8 +462,7 @@ namespace Teltatro
         public void SetFog(JColor Color, float Begin, float End, FogType Fogtype)
         {
             float[] fogColor;
-            float[] b=new float[4]{Color.Red, Color.Green, Color.Blue, Color.Alpha};
-            fogColor = b;
+            fogColor = new float[4]{Color.Red, Color.Green, Color.Blue, Color.Alpha};
 	        Gl.glFogfv(Gl.GL_FOG_COLOR,fogColor);
 
             Gl.glFogf(Gl.GL_FOG_START,Begin);
@@ -539,7 +538,7 @@ namespace Teltatro
 	            if(g_CurrentSkybox==-1) PostMessage("No Skybox",3);
                 else
                 {
-		            si=(SkyBoxInfo)(g_Skyboxes[Skybox]);
+		            si=g_Skyboxes[Skybox];
 		            if(si.IsFloor == false) PostMessage("Skybox: "+si.Name,3);
 		            else PostMessage("Floor: "+si.Name,3);
                 }
@@ -955,8 +954,7 @@ namespace Teltatro
                 MaxX.Check(pmax.x);
                 MaxY.Check(pmax.y);
             }
-            long Idx=m_GeoObjects2D.Add(Ob);
-	        return Idx;
+	        return m_GeoObjects2D.Add(Ob);
         }
 
         public void AddGeoObject2D(string ObID, GeoObject2D Ob)
@@ -998,12 +996,12 @@ namespace Teltatro
 
         public GeoObject2D GetGeoObject2D(long idx)
         {
-            return (GeoObject2D)(m_GeoObjects2D[idx]);
+            return m_GeoObjects2D[idx];
         }
 
         public GeoObject2D GetGeoObject2D(string ObID)
         {
-            return (GeoObject2D)(m_GeoObjects2D[ObID]);
+            return m_GeoObjects2D[ObID];
         }
 
         public long AddGeoObject3D(GeoObject3D Ob, XuWorldObjectType Type)
@@ -1228,13 +1226,13 @@ namespace Teltatro
             switch(Type)
             {
                 case XuWorldObjectType.FixedObject:
-                    return (GeoObject3D)(m_FixedObjects3D[idx]);
+                    return m_FixedObjects3D[idx];
                 case XuWorldObjectType.FixedObjectWithSubObjects:
-                    return (GeoObject3D)(m_FixedObjects3D2[idx]);
+                    return m_FixedObjects3D2[idx];
                 case XuWorldObjectType.MoveObject:
-                    return (GeoObject3D)(m_MoveObjects3D[idx]);
+                    return m_MoveObjects3D[idx];
                 case XuWorldObjectType.MoveWithSubObjects:
-                    return (GeoObject3D)(m_MoveObjects3D2[idx]);
+                    return m_MoveObjects3D2[idx];
                 case XuWorldObjectType.All:
                     throw new Exception(Type+" not allowed in GetGeoObject3D");
                 default:
@@ -1247,13 +1245,13 @@ namespace Teltatro
             switch(Type)
             {
                 case XuWorldObjectType.FixedObject:
-                    return (GeoObject3D)(m_FixedObjects3D[ObID]);
+                    return m_FixedObjects3D[ObID];
                 case XuWorldObjectType.FixedObjectWithSubObjects:
-                    return (GeoObject3D)(m_FixedObjects3D2[ObID]);
+                    return m_FixedObjects3D2[ObID];
                 case XuWorldObjectType.MoveObject:
-                    return (GeoObject3D)(m_MoveObjects3D[ObID]);
+                    return m_MoveObjects3D[ObID];
                 case XuWorldObjectType.MoveWithSubObjects:
-                    return (GeoObject3D)(m_MoveObjects3D2[ObID]);
+                    return m_MoveObjects3D2[ObID];
                 case XuWorldObjectType.All:
                     throw new Exception(Type+" not allowed in GetGeoObject3D");
                 default:
@@ -1344,16 +1342,14 @@ namespace Teltatro
         }
         public JPoint2D getObjCoords(int x, int y)
         {
-	        JPoint2D Res=GeoObject2D.ScreenCoordToObjectCoords(
+	        return GeoObject2D.ScreenCoordToObjectCoords(
                 new JPoint2D((float)x,(float)y),g_Width,g_Height,g_BorderX,g_BorderY,true,g_Objects2DPMin,g_Objects2DPMax);
-            return Res;
         }
 
         public JPoint2D getScreenCoords(float x, float y)
         {
-	        JPoint2D Res=GeoObject2D.ObjectCoordsToScreenCoords(
+	        return GeoObject2D.ObjectCoordsToScreenCoords(
                 new JPoint2D(x,y),g_Width,g_Height,g_BorderX,g_BorderY,true,g_Objects2DPMin,g_Objects2DPMax);
-	        return Res;
         }
 
 //___________________________________
@@ -1669,7 +1665,7 @@ namespace Teltatro
         void Deactivate(object sender, System.EventArgs e)
         {
             g_active=false;
-            for(int i=0;i<265;i++) KeysInput.m_Keys[i]=false;
+            for(int i=0;i<JInput.m_nKeys;i++) KeysInput.m_Keys[i]=false;
         }
 
         void KeyDown(object sender, KeyEventArgs e)
@@ -2042,8 +2038,7 @@ namespace Teltatro
 		        Gl.glDisableClientState(Gl.GL_EDGE_FLAG_ARRAY);
 
                 JPoint Origin=new JPoint();
-                Object x=g_Cameras[g_CamCur];
-		        JCamera c=(JCamera)x;
+		        JCamera c=(JCamera)g_Cameras[g_CamCur];
     	        Origin=c.Origin;
     	        JPoint LookAt=c.LookAt;
                 Vector3 Up=c.Up;
@@ -2072,7 +2067,7 @@ namespace Teltatro
                 
                 foreach(GeoObject3D s in render_List)
 		        {
-			        GeoObject3D g=(GeoObject3D)s;
+			        GeoObject3D g=s;
 			        if(g==null) continue;
 			        g.Render(g_LightEnabled);
 		        }
@@ -2094,11 +2089,9 @@ namespace Teltatro
                     foreach(RenderPass pass in RenderPasses)
                     {
                         pass.RenderStates.SetRenderStates();
-		                List<GeoObject3D> render_Passes=pass.ObjectList;
-                        foreach(GeoObject3D go in render_Passes)
+                        foreach(GeoObject3D go in pass.ObjectList)
                         {
-                            GeoObject3D g=go;
-                            g.Render(g_LightEnabled);
+                            go.Render(g_LightEnabled);
                         }
                     }
 			        DefaultRenderStates.SetRenderStates();
