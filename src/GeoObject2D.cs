@@ -447,18 +447,18 @@ public class GeoObject2D : IComparable
         TransformedObject = true;        
     }
     /// <summary>
-    /// b marks the element whose own geometry stays put. Children recurse first, so a grandchild's
+    /// KeepOwnVertices marks the element whose own geometry stays put. Children recurse first, so a grandchild's
     /// m_TVertices receive its own matrix before the parent's ObjectTransform2 applies the parent's
     /// matrix on top.
     /// </summary>
-    private void ObjectTransform1(bool b)
+    private void ObjectTransform1(bool KeepOwnVertices)
     {
         //-----------  Bearbeitung der Kindobjekte  ------------------
         foreach(Object Obj in m_SubObjects)
         {GeoObject2D GObj = (GeoObject2D)Obj;
          GObj.ObjectTransform1(false);}
         //----------------  Eigene Bearbeitung ------------------------
-        if(!b)
+        if(!KeepOwnVertices)
         {
             // The product of this element's rotation and translation matrices, applied to this
             // element and passed on to its whole subtree.

@@ -345,16 +345,16 @@ namespace Teltatro
             TransformedObject = true;
         }
         /// <summary>
-        /// b marks the element whose own geometry stays put. Children recurse first, so a
+        /// KeepOwnVertices marks the element whose own geometry stays put. Children recurse first, so a
         /// grandchild's m_TVertices get its own matrix before the parent's is applied on top.
         /// </summary>
-        private void ObjectTransform1(bool b)
+        private void ObjectTransform1(bool KeepOwnVertices)
         {
             //-----------  Bearbeitung der Kindobjekte  ------------------
             foreach(GeoObject3D GObj in m_SubObjects)
                 GObj.ObjectTransform1(false);
             //----------------  Eigene Bearbeitung ------------------------
-            if(!b)
+            if(!KeepOwnVertices)
             {
                 JMatrix44 M = m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
                 // Restarts from the untransformed positions, so repeated calls do not compound.

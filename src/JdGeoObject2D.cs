@@ -409,7 +409,7 @@ namespace Teltatro
 			this.ObjectTransform1(true);
 			TransformedObject=true;
 		}
-		private void ObjectTransform1(bool b)
+		private void ObjectTransform1(bool KeepOwnVertices)
 		{
 			// Children go first, so their T vertices hold their own transform before this object's
 			// matrix is added on top through ObjectTransform2.
@@ -418,7 +418,7 @@ namespace Teltatro
 				JdGeoObject2D G=(JdGeoObject2D)o;
 				G.ObjectTransform1(false);
 			}
-			if(!b)
+			if(!KeepOwnVertices)
 			{
 				// Rebuilds T from U each time, so repeated calls do not pile up transforms.
 				JdMatrix33 Temp=m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
