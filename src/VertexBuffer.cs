@@ -228,8 +228,8 @@ namespace Teltatro
 			}
 
 			//Setting the Min and the Max here
-			Min = new JPoint((float)(object)mCheckX.GetMinVal(), (float)(object)mCheckY.GetMinVal(), (float)(object)mCheckZ.GetMinVal());
-			Max = new JPoint((float)(object)MCheckX.GetMaxVal(), (float)(object)MCheckY.GetMaxVal(), (float)(object)MCheckZ.GetMaxVal());
+			Min = new JPoint((float)mCheckX.GetMinVal(), (float)mCheckY.GetMinVal(), (float)mCheckZ.GetMinVal());
+			Max = new JPoint((float)MCheckX.GetMaxVal(), (float)MCheckY.GetMaxVal(), (float)MCheckZ.GetMaxVal());
 			return AllVertices;
 		}
 
