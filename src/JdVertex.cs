@@ -357,7 +357,7 @@ namespace Teltatro
                 int indVertices = this.m_Positions.Length / 3;
                 switch (VertexFormat)
                 {
-                    case (int)Gl.GL_T2F_C4F_N3F_V3F:
+                    case Gl.GL_T2F_C4F_N3F_V3F:
                         RetVal = new double[indVertices * 12];
                         for (int indV = 0; indV < indVertices; indV++)
                         {
@@ -395,7 +395,7 @@ namespace Teltatro
                         }
                         break;
 
-                    case (int)Gl.GL_C3F_V3F:
+                    case Gl.GL_C3F_V3F:
                         RetVal = new double[indVertices * 6];
                         for (int indV = 0; indV < indVertices; indV++)
                         {
@@ -419,7 +419,7 @@ namespace Teltatro
                         }
                         break;
 
-                    case (int)Gl.GL_V3F:
+                    case Gl.GL_V3F:
                         RetVal = new double[indVertices * 3];
                         for (int indV = 0; indV < indVertices; indV++)
                         {
