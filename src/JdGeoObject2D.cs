@@ -532,10 +532,9 @@ namespace Teltatro
 			int temp=0;
 			foreach(JdPoint2D P in m_WVertices)
 			{
-				JdPoint2D P1=P;
 				// Scales into the inner area, then shifts by the border, so Wi holds OpenGL window
 				// positions with y pointing up.
-				m_WiVertices[temp]=WindowCoords(P1,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiVertices[temp]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
 				m_WiVertices[temp].x+=BorderX;
 				m_WiVertices[temp].y+=BorderY;
 				m_SVertices[temp]=ScreenCoords(m_WiVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
@@ -547,8 +546,7 @@ namespace Teltatro
 			temp=0;
 			foreach(JdPoint2D P in m_WExtraVertices)
 			{
-				JdPoint2D P1=P;
-				m_WiExtraVertices[temp]=WindowCoords(P1,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiExtraVertices[temp]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
 				m_WiExtraVertices[temp].x+=BorderX;
 				m_WiExtraVertices[temp].y+=BorderY;
 				m_SExtraVertices[temp]=ScreenCoords(m_WiExtraVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
