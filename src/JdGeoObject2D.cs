@@ -529,28 +529,28 @@ namespace Teltatro
 			// borders 50 gives 700x500.
 			int WindowSizeX1=WindowSizeX-2*BorderX;
 			int WindowSizeY1=WindowSizeY-2*BorderY;
-			int temp=0;
+			int i=0;
 			foreach(JdPoint2D P in m_WVertices)
 			{
 				// Scales into the inner area, then shifts by the border, so Wi holds OpenGL window
 				// positions with y pointing up.
-				m_WiVertices[temp]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
-				m_WiVertices[temp].x+=BorderX;
-				m_WiVertices[temp].y+=BorderY;
-				m_SVertices[temp]=ScreenCoords(m_WiVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
-				temp++;
+				m_WiVertices[i]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiVertices[i].x+=BorderX;
+				m_WiVertices[i].y+=BorderY;
+				m_SVertices[i]=ScreenCoords(m_WiVertices[i],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
+				i++;
 			}                   
 			// The vertex buffer now holds window positions, replacing the world positions
 			// WorldTransform wrote.
 			this.m_VertexBuffer.UpdateVertexPositions(m_WiVertices);
-			temp=0;
+			i=0;
 			foreach(JdPoint2D P in m_WExtraVertices)
 			{
-				m_WiExtraVertices[temp]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
-				m_WiExtraVertices[temp].x+=BorderX;
-				m_WiExtraVertices[temp].y+=BorderY;
-				m_SExtraVertices[temp]=ScreenCoords(m_WiExtraVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
-				temp++;			
+				m_WiExtraVertices[i]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiExtraVertices[i].x+=BorderX;
+				m_WiExtraVertices[i].y+=BorderY;
+				m_SExtraVertices[i]=ScreenCoords(m_WiExtraVertices[i],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
+				i++;			
 			}
 			// Children receive the same Min/Max, so the whole tree shares one mapping.
 			foreach(JdGeoObject2D Obj in this.m_SubObjects)
