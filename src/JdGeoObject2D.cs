@@ -189,20 +189,20 @@ namespace Teltatro
 		{
 			// With Koords set, the label gets the untransformed coordinates rounded to two places,
 			// e.g. (1.234, 5.678) appends " 1.23/5.68".
-			string TempS="";
+			string Out="";
 			if(Koords)
 			{
-				JdPoint2D Temp;
-				if(FromExtraVertices) Temp=(JdPoint2D)m_UExtraVertices[idxPos];
-				else Temp=m_UVertices[idxPos];
-				double t=Temp.x;double v=Temp.y;
-				t=Math.Round(t,2);v=Math.Round(v,2);
-				TempS=" "+t+"/"+v;
+				JdPoint2D P;
+				if(FromExtraVertices) P=(JdPoint2D)m_UExtraVertices[idxPos];
+				else P=m_UVertices[idxPos];
+				double x=P.x;double y=P.y;
+				x=Math.Round(x,2);y=Math.Round(y,2);
+				Out=" "+x+"/"+y;
 			}	
 			// Extra-vertex labels are stored as negative indices, idx becomes -idx-1: 0 → -1, 2 →
 			// -3; Render undoes this with -(idxPos+1).
 			if(FromExtraVertices)idxPos=-idxPos-1;
-			m_Texts.Add(new ObjText(idxPos,Text+TempS,Color));
+			m_Texts.Add(new ObjText(idxPos,Text+Out,Color));
 		}
 
 		/// <summary>
