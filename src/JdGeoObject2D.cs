@@ -421,7 +421,7 @@ namespace Teltatro
 			if(!KeepOwnVertices)
 			{
 				// Rebuilds T from U each time, so repeated calls do not pile up transforms.
-				JdMatrix33 Temp=m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
+				JdMatrix33 M=m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
 				for(int i=0;i<m_UVertices.Length;i++) 
 				{
 					m_TVertices[i]=m_UVertices[i];
@@ -434,7 +434,7 @@ namespace Teltatro
 				}				
 				// Applies this object's matrix to its own T points and recursively to all
 				// descendants, which have already taken their own matrices.
-				ObjectTransform2(Temp);
+				ObjectTransform2(M);
 			}
 			// Phases are passed true: their own vertices keep the previous T values and only their
 			// children get transformed.
@@ -467,19 +467,19 @@ namespace Teltatro
 		public void WorldTransform()
 		{         
          // The root's own rotation and translation serve as the world matrix for the whole tree.
-         JdMatrix33 Temp=m_mRotation*m_mTranslation;
-         WorldTransform1(Temp);
+         JdMatrix33 M=m_mRotation*m_mTranslation;
+         WorldTransform1(M);
          // Children reached here were already handled by WorldTransform1's recursion; since W is
          // always recomputed from T, the second pass gives the same result.
          foreach(object o in this.m_SubObjects)
          {
             JdGeoObject2D G=(JdGeoObject2D)o;
-            G.WorldTransform1(Temp);
+            G.WorldTransform1(M);
          }
          foreach(object o in this.m_Phases)
          {
             JdGeoObject2D G=(JdGeoObject2D)o;
-            G.WorldTransform1(Temp);
+            G.WorldTransform1(M);
          }   
 			TransformedWorld=true;
 		}
