@@ -392,10 +392,10 @@ namespace Teltatro
 		{
 			// Orders phases by ZValue ascending, equal values compare as 0; any argument that is
 			// not a JdGeoObject2D fails the cast.
-			JdGeoObject2D tmp=(JdGeoObject2D)obj;
+			JdGeoObject2D Obj=(JdGeoObject2D)obj;
   
-			if (this.ZValue < tmp.ZValue) return -1;
-			else if (this.ZValue > tmp.ZValue) return 1;
+			if (this.ZValue < Obj.ZValue) return -1;
+			else if (this.ZValue > Obj.ZValue) return 1;
 			else return 0;
 		}
 
