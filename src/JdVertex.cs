@@ -311,7 +311,7 @@ namespace Teltatro
 
         public List<JdVertex>  GetVertices()
         {
-            List<JdVertex> V = new List<JdVertex>();
+            List<JdVertex> AllVertices = new List<JdVertex>();
 
             int PosIndex = 0;
             int ColorIndex = 0;
@@ -322,14 +322,14 @@ namespace Teltatro
                 int indVertices = this.m_Positions.Length / 3;
                 for (int  indV= 0; indV< indVertices; indV++)
                 {
-                    JdVertex v = new JdVertex();
-                    v.Position = new JdPoint(this.m_Positions[ PosIndex],this.m_Positions[ PosIndex+1],this.m_Positions[ PosIndex+2]);
-                    v.Color = new JColor(this.m_Colors[ColorIndex],this.m_Colors[ColorIndex+1],this.m_Colors[ColorIndex+2],this.m_Colors[ColorIndex + 3]);
-                    v.Normal = new dVector3(this.m_Normals[NormalIndex], this.m_Normals[NormalIndex + 1], this.m_Normals[NormalIndex + 2]);
-                    v.TextureKoords = new JdPoint2D[]{new JdPoint2D(this.m_TexturCoords[TextIndex],this.m_TexturCoords[TextIndex+1])};
+                    JdVertex NextVertex = new JdVertex();
+                    NextVertex.Position = new JdPoint(this.m_Positions[ PosIndex],this.m_Positions[ PosIndex+1],this.m_Positions[ PosIndex+2]);
+                    NextVertex.Color = new JColor(this.m_Colors[ColorIndex],this.m_Colors[ColorIndex+1],this.m_Colors[ColorIndex+2],this.m_Colors[ColorIndex + 3]);
+                    NextVertex.Normal = new dVector3(this.m_Normals[NormalIndex], this.m_Normals[NormalIndex + 1], this.m_Normals[NormalIndex + 2]);
+                    NextVertex.TextureKoords = new JdPoint2D[]{new JdPoint2D(this.m_TexturCoords[TextIndex],this.m_TexturCoords[TextIndex+1])};
 
 
-                    V.Add(v);
+                    AllVertices.Add(NextVertex);
                     PosIndex += 3;
                     ColorIndex += 4;
                     TextIndex += 2;
@@ -341,7 +341,7 @@ namespace Teltatro
                 throw new Exception("Vertexbuffer is 2D");
             }
 
-            return V;
+            return AllVertices;
         }
 
         public double[] GetAsJBufferObjectVertices(int VertexFormat)
