@@ -189,20 +189,20 @@ namespace Teltatro
 		{
 			// With Koords set, the label gets the untransformed coordinates rounded to two places,
 			// e.g. (1.234, 5.678) appends " 1.23/5.68".
-			string TempS="";
+			string Out="";
 			if(Koords)
 			{
-				JdPoint2D Temp;
-				if(FromExtraVertices) Temp=(JdPoint2D)m_UExtraVertices[idxPos];
-				else Temp=m_UVertices[idxPos];
-				double t=Temp.x;double v=Temp.y;
-				t=Math.Round(t,2);v=Math.Round(v,2);
-				TempS=" "+t+"/"+v;
+				JdPoint2D P;
+				if(FromExtraVertices) P=(JdPoint2D)m_UExtraVertices[idxPos];
+				else P=m_UVertices[idxPos];
+				double x=P.x;double y=P.y;
+				x=Math.Round(x,2);y=Math.Round(y,2);
+				Out=" "+x+"/"+y;
 			}	
 			// Extra-vertex labels are stored as negative indices, idx becomes -idx-1: 0 → -1, 2 →
 			// -3; Render undoes this with -(idxPos+1).
 			if(FromExtraVertices)idxPos=-idxPos-1;
-			m_Texts.Add(new ObjText(idxPos,Text+TempS,Color));
+			m_Texts.Add(new ObjText(idxPos,Text+Out,Color));
 		}
 
 		/// <summary>
@@ -392,10 +392,10 @@ namespace Teltatro
 		{
 			// Orders phases by ZValue ascending, equal values compare as 0; any argument that is
 			// not a JdGeoObject2D fails the cast.
-			JdGeoObject2D tmp=(JdGeoObject2D)obj;
+			JdGeoObject2D Obj=(JdGeoObject2D)obj;
   
-			if (this.ZValue < tmp.ZValue) return -1;
-			else if (this.ZValue > tmp.ZValue) return 1;
+			if (this.ZValue < Obj.ZValue) return -1;
+			else if (this.ZValue > Obj.ZValue) return 1;
 			else return 0;
 		}
 
@@ -409,7 +409,7 @@ namespace Teltatro
 			this.ObjectTransform1(true);
 			TransformedObject=true;
 		}
-		private void ObjectTransform1(bool b)
+		private void ObjectTransform1(bool KeepOwnVertices)
 		{
 			// Children go first, so their T vertices hold their own transform before this object's
 			// matrix is added on top through ObjectTransform2.
@@ -418,10 +418,10 @@ namespace Teltatro
 				JdGeoObject2D G=(JdGeoObject2D)o;
 				G.ObjectTransform1(false);
 			}
-			if(!b)
+			if(!KeepOwnVertices)
 			{
 				// Rebuilds T from U each time, so repeated calls do not pile up transforms.
-				JdMatrix33 Temp=m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
+				JdMatrix33 M=m_mRotation*m_mTranslation; // erst rotieren, dann verschieben
 				for(int i=0;i<m_UVertices.Length;i++) 
 				{
 					m_TVertices[i]=m_UVertices[i];
@@ -434,7 +434,7 @@ namespace Teltatro
 				}				
 				// Applies this object's matrix to its own T points and recursively to all
 				// descendants, which have already taken their own matrices.
-				ObjectTransform2(Temp);
+				ObjectTransform2(M);
 			}
 			// Phases are passed true: their own vertices keep the previous T values and only their
 			// children get transformed.
@@ -467,19 +467,19 @@ namespace Teltatro
 		public void WorldTransform()
 		{         
          // The root's own rotation and translation serve as the world matrix for the whole tree.
-         JdMatrix33 Temp=m_mRotation*m_mTranslation;
-         WorldTransform1(Temp);
+         JdMatrix33 M=m_mRotation*m_mTranslation;
+         WorldTransform1(M);
          // Children reached here were already handled by WorldTransform1's recursion; since W is
          // always recomputed from T, the second pass gives the same result.
          foreach(object o in this.m_SubObjects)
          {
             JdGeoObject2D G=(JdGeoObject2D)o;
-            G.WorldTransform1(Temp);
+            G.WorldTransform1(M);
          }
          foreach(object o in this.m_Phases)
          {
             JdGeoObject2D G=(JdGeoObject2D)o;
-            G.WorldTransform1(Temp);
+            G.WorldTransform1(M);
          }   
 			TransformedWorld=true;
 		}
@@ -529,30 +529,28 @@ namespace Teltatro
 			// borders 50 gives 700x500.
 			int WindowSizeX1=WindowSizeX-2*BorderX;
 			int WindowSizeY1=WindowSizeY-2*BorderY;
-			int temp=0;
+			int i=0;
 			foreach(JdPoint2D P in m_WVertices)
 			{
-				JdPoint2D P1=P;
 				// Scales into the inner area, then shifts by the border, so Wi holds OpenGL window
 				// positions with y pointing up.
-				m_WiVertices[temp]=WindowCoords(P1,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
-				m_WiVertices[temp].x+=BorderX;
-				m_WiVertices[temp].y+=BorderY;
-				m_SVertices[temp]=ScreenCoords(m_WiVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
-				temp++;
+				m_WiVertices[i]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiVertices[i].x+=BorderX;
+				m_WiVertices[i].y+=BorderY;
+				m_SVertices[i]=ScreenCoords(m_WiVertices[i],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
+				i++;
 			}                   
 			// The vertex buffer now holds window positions, replacing the world positions
 			// WorldTransform wrote.
 			this.m_VertexBuffer.UpdateVertexPositions(m_WiVertices);
-			temp=0;
+			i=0;
 			foreach(JdPoint2D P in m_WExtraVertices)
 			{
-				JdPoint2D P1=P;
-				m_WiExtraVertices[temp]=WindowCoords(P1,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
-				m_WiExtraVertices[temp].x+=BorderX;
-				m_WiExtraVertices[temp].y+=BorderY;
-				m_SExtraVertices[temp]=ScreenCoords(m_WiExtraVertices[temp],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
-				temp++;			
+				m_WiExtraVertices[i]=WindowCoords(P,WindowSizeX1,WindowSizeY1,keepProportion,Min,Max);
+				m_WiExtraVertices[i].x+=BorderX;
+				m_WiExtraVertices[i].y+=BorderY;
+				m_SExtraVertices[i]=ScreenCoords(m_WiExtraVertices[i],WindowSizeX1,WindowSizeY1,BorderX,BorderY);
+				i++;			
 			}
 			// Children receive the same Min/Max, so the whole tree shares one mapping.
 			foreach(JdGeoObject2D Obj in this.m_SubObjects)
