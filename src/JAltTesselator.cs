@@ -129,12 +129,10 @@ namespace Teltatro
             SplitAtCrossings();
             this.m_Error = 0;
             Glu.GLUtesselator Tess = Glu.gluNewTess();
-            // 100100 -> GLU_TESS_BEGIN, 100101 -> GLU_TESS_VERTEX, 100102 -> GLU_TESS_END, 100103 -> GLU_TESS_ERROR
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_BEGIN, this.m_Begin);
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_VERTEX, this.m_Vertex);
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_END, this.m_End);
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_ERROR, this.m_ErrorCb);
-            // 100140 -> GLU_TESS_WINDING_RULE
             Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, this.m_WindingRule);
             Glu.gluTessBeginPolygon(Tess, IntPtr.Zero);
             for (int c = 0; c < this.m_Points.Count; c++)
@@ -307,7 +305,6 @@ namespace Teltatro
         {
             switch (WindingRule)
             {
-                // 100130 -> GLU_TESS_WINDING_ODD, 100131 -> NONZERO, 100132 -> POSITIVE, 100133 -> NEGATIVE, 100134 -> ABS_GEQ_TWO
                 case WindingRule.Odd: this.m_WindingRule = Glu.GLU_TESS_WINDING_ODD; break;
                 case WindingRule.NonZero: this.m_WindingRule = Glu.GLU_TESS_WINDING_NONZERO; break;
                 case WindingRule.Positive: this.m_WindingRule = Glu.GLU_TESS_WINDING_POSITIVE; break;

@@ -55,15 +55,10 @@ namespace Teltatro
             this.NextIdx = 0;
 
             /// Set the callbacks
-            // 100100 -> GLU_TESS_BEGIN 
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_BEGIN, new Glu.TessBeginCallback(TessBeginCallBack));
-            // 100101 -> GLU_TESS_VERTEX 
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_VERTEX, new Glu.TessVertexCallback(TessVertexCallBack));
-            // 100102 -> GLU_TESS_END 
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_END, new Glu.TessEndCallback(TessEndCallBack));
-            // 100103 -> GLU_TESS_ERROR  
             Glu.gluTessCallback(Tess, Glu.GLU_TESS_ERROR, new Glu.TessErrorCallback(TessErrorCallBack));
-            // 100105 -> GLU_TESS_COMBINE  
             gluTessCallback(Tess, Glu.GLU_TESS_COMBINE, this.m_Combine = new TessCombine(TessCombineCallBack));
 
             this.EndTess = false;
@@ -76,16 +71,6 @@ namespace Teltatro
         }
 
 
-        //  0 -> GL_POINTS
-        //  1 -> GL_LINES
-        //  2 -> GL_LINE_LOOP
-        //  3 -> GL_LINE_STRIP
-        //  4 -> GL_TRIANGLES
-        //  5 -> GL_TRIANGLE_STRIP
-        //  6 -> GL_TRIANGLE_FAN 
-        //  7 -> GL_QUADS
-        //  8 -> GL_QUAD_STRIP
-        //  9 -> GL_POLYGON
         private void TessBeginCallBack(int type)
         {
             ArrayList ar = new ArrayList();
@@ -95,16 +80,16 @@ namespace Teltatro
             {
                 switch (type)
                 {
-                    case 0: this.BeginCallback(PrimitiveTypes.POINTS); break;
-                    case 1: this.BeginCallback(PrimitiveTypes.LINES); break;
-                    case 2: this.BeginCallback(PrimitiveTypes.LINE_LOOP); break;
-                    case 3: this.BeginCallback(PrimitiveTypes.LINE_STRIP); break;
-                    case 4: this.BeginCallback(PrimitiveTypes.TRIANGLES); break;
-                    case 5: this.BeginCallback(PrimitiveTypes.TRIANGLE_STRIP); break;
-                    case 6: this.BeginCallback(PrimitiveTypes.TRIANGLE_FAN); break;
-                    case 7: this.BeginCallback(PrimitiveTypes.QUADS); break;
-                    case 8: this.BeginCallback(PrimitiveTypes.QUAD_STRIP); break;
-                    case 9: this.BeginCallback(PrimitiveTypes.POLYGON_CONVEX); break;
+                    case Gl.GL_POINTS: this.BeginCallback(PrimitiveTypes.POINTS); break;
+                    case Gl.GL_LINES: this.BeginCallback(PrimitiveTypes.LINES); break;
+                    case Gl.GL_LINE_LOOP: this.BeginCallback(PrimitiveTypes.LINE_LOOP); break;
+                    case Gl.GL_LINE_STRIP: this.BeginCallback(PrimitiveTypes.LINE_STRIP); break;
+                    case Gl.GL_TRIANGLES: this.BeginCallback(PrimitiveTypes.TRIANGLES); break;
+                    case Gl.GL_TRIANGLE_STRIP: this.BeginCallback(PrimitiveTypes.TRIANGLE_STRIP); break;
+                    case Gl.GL_TRIANGLE_FAN: this.BeginCallback(PrimitiveTypes.TRIANGLE_FAN); break;
+                    case Gl.GL_QUADS: this.BeginCallback(PrimitiveTypes.QUADS); break;
+                    case Gl.GL_QUAD_STRIP: this.BeginCallback(PrimitiveTypes.QUAD_STRIP); break;
+                    case Gl.GL_POLYGON: this.BeginCallback(PrimitiveTypes.POLYGON_CONVEX); break;
                     case 10: this.BeginCallback(PrimitiveTypes.NONE); break;
                 }
             }
@@ -226,36 +211,26 @@ namespace Teltatro
             {
                 case WindingRule.Abs_Geq_Two:
                     {
-                        // 100140 -> GLU_TESS_WINDING_RULE
-                        // 100134 -> GLU_TESS_WINDING_ABS_GEQ_TWO
                         Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_ABS_GEQ_TWO);
                         break;
                     }
                 case WindingRule.Nevative:
                     {
-                        // 100140 -> GLU_TESS_WINDING_RULE
-                        // 100133 -> GLU_TESS_WINDING_NEGATIVE
                         Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_NEGATIVE);
                         break;
                     }
                 case WindingRule.NonZero:
                     {
-                        // 100140 -> GLU_TESS_WINDING_RULE
-                        // 100131 -> GLU_TESS_WINDING_NONZERO
                         Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_NONZERO);
                         break;
                     }
                 case WindingRule.Odd:
                     {
-                        // 100140 -> GLU_TESS_WINDING_RULE
-                        // 100130 -> GLU_TESS_WINDING_ODD
                         Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_ODD);
                         break;
                     }
                 case WindingRule.Positive:
                     {
-                        // 100140 -> GLU_TESS_WINDING_RULE
-                        // 100132 -> GLU_TESS_WINDING_POSITIVE
                         Glu.gluTessProperty(Tess, Glu.GLU_TESS_WINDING_RULE, Glu.GLU_TESS_WINDING_POSITIVE);
                         break;
                     }
