@@ -40,7 +40,7 @@ namespace Teltatro {
 			Vector3 RotDir = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(90,0,0) ));
 			if (L1 == new Vector3(-1,0,0) || L1 == new Vector3(1,0,0))
 				RotDir = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(0,90,0) ));
-			RotDir = RotDir = RotDir * 0.5f;
+			RotDir = RotDir * 0.5f;
 			JPoint p4 = p3+RotDir;
 			JPoint p5 = p3-RotDir;
 
@@ -73,7 +73,7 @@ namespace Teltatro {
 					Vector3 L2 = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(0,0,90) ));
 					if (L1 == new Vector3(0,0,-1) || L1 == new Vector3(0,0,1))
 						L2 = Vector3.TransformOrientation(L, JMatrix44.RotationRightHandDEG( new Vector3(0,90,0) ));
-					L2 = L2 = L2 * 0.5f;					
+					L2 = L2 * 0.5f;					
 					JPoint p6 = p3-L2;
 					JPoint p7 = p3+L2;
 					points = new JPoint[3];
