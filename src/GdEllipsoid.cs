@@ -65,8 +65,8 @@ namespace Teltatro
             double offset = (double)180 / (nPoints - 1);
             double TxtOffset = (double)1 / nPoints;
             int cnt = 0;
-            double CurrTHeight = 1.0f;
-            double CurrTHeightOld = 0;
+            double x = 1.0f;
+            double y = 0;
             double curPhi = -90;
             for (int P = 0; P < nPoints; P++)
             {
@@ -77,30 +77,30 @@ namespace Teltatro
                 dHorizontalEllipseResult res = JdEllipsoid.getEllipseHorizontal(curPhi);
                 if (!res.isEllipse)
                 {
-                    CurrTHeight = 1.0f;
+                    x = 1.0f;
                     for (int A = 0; A < nPoints; A++)
                     {
                         vertices[nCurrentVertex] = new JdVertex(new JdPoint(res.P.x, res.P.y, res.P.z)
-                            , Color1, new JdPoint2D(CurrTHeight, CurrTHeightOld));
+                            , Color1, new JdPoint2D(x, y));
                         nCurrentVertex++;
-                        CurrTHeight -= TxtOffset;
+                        x -= TxtOffset;
                     }
                 }
                 else
                 {
                     JdPoint[] Points = res.E.getPoints(0, 360, nPoints);
-                    CurrTHeight = 1.0f;
+                    x = 1.0f;
                     foreach (JdPoint p in Points)
                     {
                         vertices[nCurrentVertex] = new JdVertex(p
-                            , Color1, new JdPoint2D(CurrTHeight, CurrTHeightOld));
+                            , Color1, new JdPoint2D(x, y));
                         nCurrentVertex++;
-                        CurrTHeight -= TxtOffset;
+                        x -= TxtOffset;
                     }
                 }
                 cnt++;
                 curPhi += offset;
-                CurrTHeightOld += TxtOffset;
+                y += TxtOffset;
             }
             List<int> IB = new List<int>();
             for (int i = 0; i < nPoints - 1; i++)
