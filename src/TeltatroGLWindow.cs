@@ -2067,9 +2067,8 @@ namespace Teltatro
                 
                 foreach(GeoObject3D s in render_List)
 		        {
-			        GeoObject3D g=s;
-			        if(g==null) continue;
-			        g.Render(g_LightEnabled);
+			        if(s==null) continue;
+			        s.Render(g_LightEnabled);
 		        }
 
 		        List<JdGeoObject3D> render_List2=GetJdGeoObjects3D((int)(XuWorldObjectType.FixedObject|
@@ -2079,9 +2078,8 @@ namespace Teltatro
                 
                 foreach(JdGeoObject3D s in render_List2)
 		        {
-			        JdGeoObject3D g=s;
-			        if(g==null) continue;
-			        g.Render(g_LightEnabled);
+			        if(s==null) continue;
+			        s.Render(g_LightEnabled);
 		        }
 
 		        if(RenderPasses.Count>0)
